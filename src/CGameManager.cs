@@ -404,7 +404,7 @@ public static class CGameManager
 	/// they can affect on the given house card, and an empty houseCardType skips that filter. An
 	/// unknown type returns an empty list, and so does a call with no game running.
 	/// </summary>
-	public static List<WeaponInfo> GetCards(string type, string houseCardType, string ability = "", bool ignoreDynamics = false)
+	public static List<WeaponInfo> GetCards(string type, string houseCardType = "", string ability = "", bool ignoreDynamics = false)
     {
         List<WeaponInfo> lCards = new List<WeaponInfo>();
 

@@ -200,6 +200,68 @@ public class CombatEffect
 	[XmlElement("ImpactSelect")]
 	 public string TSelection {get;set;}
 }
+/// <summary>
+/// Class Object: CardData
+/// is the main container for the XML card document
+/// </summary>
+[XmlRoot("CardData")]
+public class CardData
+{
+	/// <summary>
+	/// The enemy cards
+	/// </summary>
+	[XmlArray("Enemies")]
+	[XmlArrayItem("Enemy")]
+	public StatsEnemy[] Enemies {get;set;}
+	/// <summary>
+	/// The other cards
+	/// </summary>
+	[XmlArray("Others")]
+	[XmlArrayItem("Other")]
+	public StatsOther[] Others {get;set;}
+	/// <summary>
+	/// The trap cards
+	/// </summary>
+	[XmlArray("Traps")]
+	[XmlArrayItem("Trap")]
+	public StatsTrap[] Traps {get;set;}
+	/// <summary>
+	/// The enemies that wander in outside the decks
+	/// </summary>
+	[XmlArray("WanderingZombies")]
+	[XmlArrayItem("Enemy")]
+	public List<StatsEnemy> WanderingZombies {get;set;}
+}
+
+/// <summary>
+/// Class Object: StatsData
+/// holds the score multipliers
+/// </summary>
+[XmlRoot("StatsData")]
+public class StatsData
+{
+	/// <summary>
+	/// Score per unit of time left
+	/// </summary>
+	[XmlElement("TimeMultiplier")]
+	public int TimeMultiplier {get;set;}
+	/// <summary>
+	/// Score per wound
+	/// </summary>
+	[XmlElement("WoundMultiplier")]
+	public int WoundMultiplier {get;set;}
+	/// <summary>
+	/// Score per venom point
+	/// </summary>
+	[XmlElement("VenomMultiplier")]
+	public int VenomMultiplier {get;set;}
+	/// <summary>
+	/// Score for an avoided trap
+	/// </summary>
+	[XmlElement("TrapScore")]
+	public int TrapScore {get;set;}
+}
+
 ////////////////////////////////////////////////////////////////////////////////////////
 /////Equipment
 
