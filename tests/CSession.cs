@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -20,6 +21,10 @@ public static class CSession
 		{
 			Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
 		}
+		// A new run of the program starts with no sounds registered and no game: the sound manager
+		// registers its sounds only once per run, and the game lives in a static.
+		typeof(CSoundManager).GetField("mSFX", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		CGameManager.mpGame = null;
 		return Capture(() => CHost.Boot(nSeed));
 	}
 
