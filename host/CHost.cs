@@ -166,7 +166,9 @@ public static class CHost
 			return "no " + lWords[0] + "." + lWords[1] + " on " + sPath;
 		try
 		{
+			Type pElement = pField.FieldType.GetElementType();
 			pField.SetValue(pComponent, pField.FieldType.IsEnum ? Enum.Parse(pField.FieldType, lWords[2], true)
+				: pElement != null && typeof(UnityEngine.Object).IsAssignableFrom(pElement) ? Assets(pElement, lWords[2])
 				: Convert.ChangeType(lWords[2], pField.FieldType, CultureInfo.InvariantCulture));
 		}
 		catch (Exception)
@@ -174,6 +176,23 @@ public static class CHost
 			return "bad value for " + lWords[1] + ": " + lWords[2];
 		}
 		return null;
+	}
+
+	/// <summary>
+	/// A list of assets, as the inspector holds it, written as their names with commas between:
+	/// blank assets so named.
+	/// </summary>
+	private static Array Assets(Type pElement, string sNames)
+	{
+		string[] aNames = sNames.Split(',');
+		Array pAssets = Array.CreateInstance(pElement, aNames.Length);
+		for (int i = 0; i < aNames.Length; i++)
+		{
+			UnityEngine.Object pAsset = (UnityEngine.Object)Activator.CreateInstance(pElement);
+			pAsset.name = aNames[i];
+			pAssets.SetValue(pAsset, i);
+		}
+		return pAssets;
 	}
 
 	/// <summary>
