@@ -1,43 +1,69 @@
+using UnityEngine;
+
 /// <summary>
-/// Plays a new game up to a given point through the host's commands, as a new user clicks it.
+/// Starts a new game through the host's commands, as a player clicks through it, and stops at a
+/// given point of the new-game flow. Each step returns what its commands printed.
 /// </summary>
 public static class CNewGame
 {
-	/// <summary>The HUD's action button i (1..4).</summary>
-	public static string Action(int i)
+	/// <summary>
+	/// The Equipment screen's Continue button.
+	/// </summary>
+	public const string Continue = "click Equipment/EquipmentCards/Anchor - BottomRight/Button_Continue";
+
+	/// <summary>
+	/// A click on the HUD's action button n (1 to 4).
+	/// </summary>
+	public static string Hud(int n)
 	{
-		return "click \"UIScreen/GUILayer/Anchor - Right/Buttons/Button_" + i + "\"";
+		return "click UIScreen/GUILayer/Anchor - Right/Buttons/Button_" + n;
 	}
 
 	/// <summary>
-	/// Boots, picks the difficulty on the menu and skips the comic, into the game scene.
+	/// Boots on new settings, with the opening tutorials replayed or not, and picks the difficulty
+	/// on the Difficulty screen: the game is created and the comic scene is loaded.
 	/// </summary>
-	public static string ToGameScene(string sDifficultyButton = "Button_Easy", int nSeed = 1)
+	public static string ToComic(EGameDifficulty eDifficulty, bool bTutorials = false, int nSeed = 1)
 	{
 		CSession.Boot(nSeed: nSeed);
-		return CSession.Do("key Space", "click MainMenu/Button_NewGame", "click Difficulty/" + sDifficultyButton, "wait 1",
-			"click \"MotionComic/ScreenLayer/Anchor - BottomLeft/Button_SkipComic\"", "wait 1");
+		CGameManager.mbReplayTutorial = bTutorials;
+		string sButton = eDifficulty == EGameDifficulty.GD_Easy ? "Button_Easy" : eDifficulty == EGameDifficulty.GD_Medium ? "Button_Medium" : "Button_Hard";
+		return CSession.Do("key Space", "click MainMenu/Button_NewGame", "click Difficulty/" + sButton, "wait 0.1");
 	}
 
 	/// <summary>
-	/// Plays on from character creation to the first card dealt face down: each offered first action
-	/// (Confirm, Roll, the opening tutorials), the starting kit as the Equipment screen offers it,
-	/// then Finish.
+	/// As ToComic, then skips the comic: the game scene is at GS_Initialise.
 	/// </summary>
-	public static string ToFirstCard(string sDifficultyButton = "Button_Easy", int nSeed = 1)
+	public static string ToCharacterCreation(EGameDifficulty eDifficulty = EGameDifficulty.GD_Easy, bool bTutorials = false, int nSeed = 1)
 	{
-		string sOut = ToGameScene(sDifficultyButton, nSeed);
-		for (int i = 0; i < 60 && CGameManager.mpGame.GameState != EGameState.GS_PreAction; i++)
+		return ToComic(eDifficulty, bTutorials, nSeed) + CSession.Do("click MotionComic/ScreenLayer/Anchor - BottomLeft/Button_SkipComic", "wait 0.2");
+	}
+
+	/// <summary>
+	/// As ToCharacterCreation, then rolls the seven stats and presses Equipment: the Equipment
+	/// screen is open in point mode with the Laser Lance chosen.
+	/// </summary>
+	public static string ToEquipment(EGameDifficulty eDifficulty = EGameDifficulty.GD_Easy, bool bTutorials = false, int nSeed = 1)
+	{
+		string sShown = ToCharacterCreation(eDifficulty, bTutorials, nSeed) + CSession.Do(Hud(1));
+		for (int i = 0; i < 7; i++)
 		{
-			if (CUIManager.ActiveScreen == "Equipment")
-			{
-				sOut += CSession.Do("click \"Equipment/EquipmentCards/Anchor - BottomRight/Button_Continue\"");
-			}
-			else
-			{
-				sOut += CSession.Do(Action(CGameManager.mpGame.GameState == EGameState.GS_InitEnd ? 2 : 1), "wait 3");
-			}
+			sShown += CSession.Do(Hud(1), "wait 2.5", Hud(1));
 		}
-		return sOut;
+		return sShown + CSession.Do(Hud(1), "wait 0.2");
+	}
+
+	/// <summary>
+	/// As ToEquipment, then Continue, Finish and Accept on each opening tutorial shown: the first
+	/// house card is dealt face down (GS_PreAction).
+	/// </summary>
+	public static string ToFirstCard(EGameDifficulty eDifficulty = EGameDifficulty.GD_Easy, bool bTutorials = false, int nSeed = 1)
+	{
+		string sShown = ToEquipment(eDifficulty, bTutorials, nSeed) + CSession.Do(Continue, Hud(2), "wait 0.2");
+		for (int i = 0; i < 6 && CGameManager.mpGame.meGameState == EGameState.GS_TutorialConfirm; i++)
+		{
+			sShown += CSession.Do(Hud(1), "wait 0.2");
+		}
+		return sShown;
 	}
 }
