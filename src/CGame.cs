@@ -4367,8 +4367,8 @@ public class CGame
         // Tutorials
         if (nCheckRadiation != Radiation && nCheckRadiation == 0 && mbShowTutorial == true && CGameManager.GetTutorialComplete(ETutorial.T_Radiation) == false)
         {
-            // The tutorial resumes wherever the round would have gone.
-            meTargetState = bHasLucky ? EGameState.GS_ResponceLucky : EGameState.GS_EndCard;
+            // The tutorial resumes where the round went: the lucky shot, or the state NewCombatRound set.
+            meTargetState = bHasLucky ? EGameState.GS_ResponceLucky : GameState;
             mpMessageBox.SetText(CLocalisationManager.GetText("Tutorial_Radiation", CLocalisationManager.ETextType.EAllText));
             mpMessageBox.SetHighlightState(true);
             CGameManager.SetTutorialComplete(ETutorial.T_Radiation);
@@ -4376,7 +4376,7 @@ public class CGame
         }
         else if (nCheckPoison != Poison && nCheckPoison == 0 && mbShowTutorial == true && CGameManager.GetTutorialComplete(ETutorial.T_Venom) == false)
         {
-            meTargetState = bHasLucky ? EGameState.GS_ResponceLucky : EGameState.GS_EndCard;
+            meTargetState = bHasLucky ? EGameState.GS_ResponceLucky : GameState;
             mpMessageBox.SetText(CLocalisationManager.GetText("Tutorial_Venom", CLocalisationManager.ETextType.EAllText));
             mpMessageBox.SetHighlightState(true);
             CGameManager.SetTutorialComplete(ETutorial.T_Venom);
