@@ -71,7 +71,7 @@ public class CCombatTests
 			{
 				int nButton = Array.IndexOf(Buttons(sShown).Split('|'), sStep) + 1;
 				Assert.True(nButton > 0, sStep + " is not offered:\n" + sShown);
-				sOut += CSession.Do(CNewGame.Action(nButton), "wait 3");
+				sOut += CSession.Do(CNewGame.Hud(nButton), "wait 3");
 			}
 		}
 		Assert.DoesNotContain("Exiting From Catch", sOut);
