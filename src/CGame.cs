@@ -4545,9 +4545,10 @@ public class CGame
     {
         int nIndex = NGUITools.RandomRange(0, CStatsManager.Data.WanderingZombies.Count - 1);
         StatsEnemy pEnemy = CStatsManager.Data.WanderingZombies[nIndex];
+        // A wandering zombie comes at the end of a card, so it replaces a card still listed there
+        // (a dump that was taken, a room that was bypassed) as the only combat card and target.
+        mlCurrentCombat.Clear();
         AddToCombat(pEnemy);
-        // The first combat card becomes the target, which is the new zombie only when the list was
-        // empty.
         mpCurrentCombat = mlCurrentCombat[0];
         mpHouseCard.SetCardData(mpCurrentCombat, mpCurrentCombat.Escape, true);          
         mpMessageBox.SetText(CLocalisationManager.GetText("Enemy_WanderingZombie_Text", CLocalisationManager.ETextType.EAllText));

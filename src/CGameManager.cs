@@ -954,8 +954,8 @@ public static class CGameManager
 							mpGame.ExitRounds = -1;
                             mpGame.SetCard();
                             int wounds = DiceRoll(1, 1, 6, 0);
-                            // Leaving costs 1d6 wounds and 2 to 12 minutes, in steps of 2, and
-                            // grants 0 to 5 equipment points.
+                            // Leaving restores 1d6 wounds, costs 2 to 12 time ticks (1 to 6
+                            // hours) in steps of 2, and grants 0 to 5 equipment points.
                             int equip = DiceRoll(1, 1, 6, 0) - 1;
                             int timeLost = DiceRoll(1, 1, 6, 0);
 
