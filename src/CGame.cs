@@ -607,9 +607,9 @@ public class CGame
                         CEquipmentSelectionScreen pScreen = CUIManager.GetScreen("EquipmentSelection").GetComponent<CEquipmentSelectionScreen>(); 
                         List<WeaponInfo> pItemCards = new List<WeaponInfo>();
                         // Two sources of usable items: items valid against this card type on its
-                        // back, and items matched by card back name.
+                        // back, and items matched by card back name; an item in both is listed once.
                         pItemCards.AddRange(CGameManager.GetCards("Item", mpCurrentCombat.Type, "Back"));
-                        pItemCards.AddRange(CGameManager.GetCardsFromBack("Item", mpCurrentCombat.CardBack));
+                        pItemCards.AddRange(CGameManager.GetCardsFromBack("Item", mpCurrentCombat.CardBack).FindAll(w => !pItemCards.Contains(w)));
 
                         // Skip items are removed at the Darkness card so it cannot be skipped. On
                         // a trap card only the SkipNonTrap kind is removed.

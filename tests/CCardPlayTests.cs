@@ -40,7 +40,7 @@ public class CCardPlayTests
 		string sOut = "";
 		foreach (int i in lButtons)
 		{
-			sOut += CSession.Do(CNewGame.Action(i), "wait 3");
+			sOut += CSession.Do(CNewGame.Hud(i), "wait 3");
 		}
 		return sOut;
 	}
@@ -534,9 +534,9 @@ public class CCardPlayTests
 		}
 		Top("Pit01");
 		Game.Reflex = 10;
-		CSession.Do(Turn, "wait 3", CNewGame.Action(1), "wait 3");
+		CSession.Do(Turn, "wait 3", CNewGame.Hud(1), "wait 3");
 		int nFades = Engine.Roots().FindAll(o => o.name == "FX_Dice_Fade(Clone)").Count;
-		CSession.Do(CNewGame.Action(1));
+		CSession.Do(CNewGame.Hud(1));
 
 		Assert.Equal(bDice, CGameManager.mbDiceEnabled);
 		Assert.Equal(new[] { "Dice_Roller_1", "Dice_Roller_2" }, CGameManager.DiceRolled.ConvertAll(d => d.parent.name));

@@ -136,7 +136,10 @@ public class CCombatTests
 		CGame pGame = Deal("Zombie01", 1, "Item_RemoteCamera_Name");
 		int nTime = pGame.GameTime;
 
-		Play("Use Item", "pick");
+		Play("Use Item");
+		// The camera fits the card both by its type and by its back ("All"): it is offered once.
+		Assert.DoesNotContain("Card_Equip_Parent(Clone)[1]", CSession.Do("wait 1", "show"));
+		Play("pick");
 		string sShown = CSession.Do("show");
 
 		Assert.Contains("screen: CardSelect", sShown);
