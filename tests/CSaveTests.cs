@@ -66,7 +66,7 @@ public class CSaveTests
 		{
 			sOut += CUIManager.ActiveScreen == "EquipmentSelection"
 				? CSession.Do("click \"EquipmentSelection/Card_Equip_Parent(Clone)\"", "click \"EquipmentSelection/EquipmentCards/Anchor - BottomRight/Button_Continue\"", "wait 3")
-				: CSession.Do(CNewGame.Action(1), "wait 3");
+				: CSession.Do(CNewGame.Hud(1), "wait 3");
 		}
 		return sOut + CSession.Do("show");
 	}
@@ -80,12 +80,9 @@ public class CSaveTests
 	[Fact]
 	public void PauseStopsTimeHidesTheTutorialAndBackResumes()
 	{
-		CNewGame.ToGameScene();
-		for (int i = 0; i < 60 && CGameManager.mpGame.GameState != EGameState.GS_TutorialConfirm; i++)
-		{
-			CSession.Do(CUIManager.ActiveScreen == "Equipment" ? "click \"Equipment/EquipmentCards/Anchor - BottomRight/Button_Continue\""
-				: CNewGame.Action(CGameManager.mpGame.GameState == EGameState.GS_InitEnd ? 2 : 1), "wait 3");
-		}
+		// The kit is finished with the opening tutorials on: the first one shows.
+		CNewGame.ToEquipment(EGameDifficulty.GD_Easy, true);
+		CSession.Do(CNewGame.Continue, CNewGame.Hud(2), "wait 0.2");
 		Transform pTutorial = GameObject.Find("UI Root (2D)").transform.FindChild("2D Camera/TutorialOverlay");
 		Assert.True(Active(pTutorial));
 
@@ -224,15 +221,15 @@ public class CSaveTests
 	/// score and win achievement of the difficulty, and the damage statistics.
 	/// </summary>
 	[Theory]
-	[InlineData("EndGame_Wounds", "Rats02", "Button_Easy")]
-	[InlineData("EndGame_Venom", "Zombie01", "Button_Easy")]
-	[InlineData("EndGame_Radiation", "Rad01", "Button_Easy")]
-	[InlineData("EndGame_Time", "Rats02", "Button_Easy")]
-	[InlineData("EndGame_NoWeapon", "Darkness01", "Button_Easy")]
-	[InlineData("EndGame_Win", "Darkness01", "Button_Hard")]
-	public void EachEndShowsItsTextAndScore(string sEnd, string sCard, string sDifficulty)
+	[InlineData("EndGame_Wounds", "Rats02", EGameDifficulty.GD_Easy)]
+	[InlineData("EndGame_Venom", "Zombie01", EGameDifficulty.GD_Easy)]
+	[InlineData("EndGame_Radiation", "Rad01", EGameDifficulty.GD_Easy)]
+	[InlineData("EndGame_Time", "Rats02", EGameDifficulty.GD_Easy)]
+	[InlineData("EndGame_NoWeapon", "Darkness01", EGameDifficulty.GD_Easy)]
+	[InlineData("EndGame_Win", "Darkness01", EGameDifficulty.GD_Classic)]
+	public void EachEndShowsItsTextAndScore(string sEnd, string sCard, EGameDifficulty eDifficulty)
 	{
-		CNewGame.ToFirstCard(sDifficulty);
+		CNewGame.ToFirstCard(eDifficulty);
 		PlayerStats pPlayer = CGameManager.mpGame.mpPlayer;
 		switch (sEnd)
 		{
@@ -252,7 +249,7 @@ public class CSaveTests
 		int nScore = (sEnd == "EndGame_Win" ? DarknessScore() + pPlayer.mnCurrentTime * pStats.TimeMultiplier : 0)
 			- (pPlayer.mnWoundsMax - pPlayer.mnWounds) * pStats.WoundMultiplier - pPlayer.mnPoison * pStats.VenomMultiplier - pPlayer.mnRadiation * pStats.WoundMultiplier;
 		Assert.Contains("Text_Score: " + nScore + "\n", sOut);
-		string sBest = sDifficulty == "Button_Hard" ? "HardScore" : "EasyScore";
+		string sBest = eDifficulty == EGameDifficulty.GD_Classic ? "HardScore" : "EasyScore";
 		Assert.Contains(sBest + "\t" + Math.Max(nScore, 0) + "\n", Prefs());
 		Assert.Equal(sEnd == "EndGame_Win", Prefs().Contains("Achi_Achievement_WinHard_Name_0\t1"));
 		Assert.Equal(sEnd == "EndGame_Wounds" || sEnd == "EndGame_Venom", Prefs().Contains("Achi_Achievement_Survivor_Name_0"));
