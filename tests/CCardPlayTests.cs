@@ -16,24 +16,6 @@ public class CCardPlayTests
 
 	static CGame Game { get { return CGameManager.mpGame; } }
 
-	/// <summary>A new game at its first card, carrying the given items as well.</summary>
-	static void Deal(int nSeed, params string[] lItems)
-	{
-		CNewGame.ToFirstCard(nSeed: nSeed);
-		Game.mbShowTutorial = false;
-		foreach (string sItem in lItems)
-		{
-			Game.Equipment.Add(new WeaponInfo(CStatsManager.GetAllEquipment.Find(e => e.Name == sItem)));
-		}
-	}
-
-	/// <summary>Deals the card with that identifier from the top of the current deck.</summary>
-	static void Top(string sCard)
-	{
-		Game.mlCurrentDeck.Insert(0, CStatsManager.AllHouseCards.Find(c => c.Identifier == sCard));
-		Game.GameState = EGameState.GS_SetCard;
-	}
-
 	/// <summary>Clicks the HUD's action buttons in turn, each followed by the wait its dice need.</summary>
 	static string Act(params int[] lButtons)
 	{
@@ -83,8 +65,8 @@ public class CCardPlayTests
 	[InlineData("Net01", 3, 10, false, true)]
 	public void TrapIsContinuedWithAReflexSaveOrItsEffect(string sCard, int nSeed, int nReflex, bool bWounded, bool bTimeLost)
 	{
-		Deal(nSeed);
-		Top(sCard);
+		CNewGame.Equip(nSeed);
+		CNewGame.Top(sCard);
 		Game.Reflex = nReflex;
 		CSession.Do(Turn, "wait 3");
 		int nWounds = Game.Wounds, nTime = Game.GameTime;
@@ -107,8 +89,8 @@ public class CCardPlayTests
 	[InlineData(3, false)]
 	public void TrapToolAvoidsTheTrapOrCostsARound(int nSeed, bool bAvoided)
 	{
-		Deal(nSeed, "Item_Toolkit_Name");
-		Top("Door01");
+		CNewGame.Equip(nSeed, "Item_Toolkit_Name");
+		CNewGame.Top("Door01");
 		CSession.Do(Turn, "wait 3");
 		int nScore = Game.GameScore;
 
@@ -127,8 +109,8 @@ public class CCardPlayTests
 	[InlineData(false)]
 	public void DoorIsShotOrRetraced(bool bShoot)
 	{
-		Deal(3, "Item_SubmachineGun_Name");
-		Top("Door01");
+		CNewGame.Equip(3, "Item_SubmachineGun_Name");
+		CNewGame.Top("Door01");
 		List<StatsCardBase> lBehind = Game.mlCurrentDeck.GetRange(1, 2);
 		Game.mlCurrentDeck.RemoveRange(1, 2);
 		Game.mlCurrentDiscard.AddRange(lBehind);
@@ -160,9 +142,9 @@ public class CCardPlayTests
 	[InlineData("", ESkillType.ST_Melee, EGameState.GS_PreAction)]
 	public void ChasmIsCrossedWithAToolOrClimbingElseLeftBehind(string sItem, ESkillType eSkill, EGameState eEnd)
 	{
-		Deal(5, sItem == "" ? new string[0] : new[] { sItem });
+		CNewGame.Equip(5, sItem == "" ? new string[0] : new[] { sItem });
 		Game.Skill = eSkill;
-		Top("Chasm01");
+		CNewGame.Top("Chasm01");
 		CSession.Do(Turn, "wait 3");
 
 		Act(1);
@@ -180,8 +162,8 @@ public class CCardPlayTests
 	[Fact]
 	public void AmbushIsFoughtWithTheZombiesItAdds()
 	{
-		Deal(3);
-		Top("Ambush01");
+		CNewGame.Equip(3);
+		CNewGame.Top("Ambush01");
 		CSession.Do(Turn, "wait 3");
 
 		Act(1);
@@ -199,8 +181,8 @@ public class CCardPlayTests
 	[InlineData("Empty01", 6, true)]
 	public void ClearOrEmptyRoomBringsAWanderingZombieOnASix(string sCard, int nSeed, bool bZombie)
 	{
-		Deal(nSeed);
-		Top(sCard);
+		CNewGame.Equip(nSeed);
+		CNewGame.Top(sCard);
 		CSession.Do(Turn, "wait 3");
 
 		Act(1);
@@ -212,8 +194,8 @@ public class CCardPlayTests
 	[Fact]
 	public void FirstAidGivesAMediKit()
 	{
-		Deal(3);
-		Top("FirstAid01");
+		CNewGame.Equip(3);
+		CNewGame.Top("FirstAid01");
 		CSession.Do(Turn, "wait 3");
 
 		Act(1);
@@ -229,9 +211,9 @@ public class CCardPlayTests
 	[InlineData(3, "Item_LaserLance_Name", "EquipmentSelection")]
 	public void DumpGivesAnItemAClipOrARefill(int nButton, string sItem, string sScreen)
 	{
-		Deal(3, "Item_SubmachineGun_Name");
+		CNewGame.Equip(3, "Item_SubmachineGun_Name");
 		Carried("Item_LaserLance_Name").mnWeaponUses = 1;
-		Top("Dump01");
+		CNewGame.Top("Dump01");
 		CSession.Do(Turn, "wait 3");
 
 		Act(nButton);
@@ -247,8 +229,8 @@ public class CCardPlayTests
 	[Fact]
 	public void SecretPassageBypassesTheNextCards()
 	{
-		Deal(3);
-		Top("Secret01");
+		CNewGame.Equip(3);
+		CNewGame.Top("Secret01");
 		CSession.Do(Turn, "wait 3");
 		Act(1);
 		int nPassage = Game.BypassRounds;
@@ -268,9 +250,9 @@ public class CCardPlayTests
 	[Fact]
 	public void EndTurnDealsTheNextCardThenTheSecondDeckAtHalfway()
 	{
-		Deal(3);
-		Top("Net01");
-		Top("Net01");
+		CNewGame.Equip(3);
+		CNewGame.Top("Net01");
+		CNewGame.Top("Net01");
 		Game.mlCurrentDeck.RemoveRange(2, Game.mlCurrentDeck.Count - 2);
 		CSession.Do(Turn, "wait 3");
 		Act(1, 1);
@@ -293,8 +275,8 @@ public class CCardPlayTests
 	[InlineData(6, true)]
 	public void WaitCostsTimeAndMayBringAWanderingZombie(int nSeed, bool bZombie)
 	{
-		Deal(nSeed, "Item_SubmachineGun_Name");
-		Top("Dump02");
+		CNewGame.Equip(nSeed, "Item_SubmachineGun_Name");
+		CNewGame.Top("Dump02");
 		CSession.Do(Turn, "wait 3");
 		Act(2);
 		Pick("Item_SubmachineGun_Name");
@@ -317,8 +299,8 @@ public class CCardPlayTests
 	[InlineData("Item_CATS_Name")]
 	public void ClearItemHealsOrAttachesTheBeacon(string sItem)
 	{
-		Deal(3, "Item_SubmachineGun_Name", sItem);
-		Top("Net01");
+		CNewGame.Equip(3, "Item_SubmachineGun_Name", sItem);
+		CNewGame.Top("Net01");
 		Game.Wounds = 10;
 		CSession.Do(Turn, "wait 3");
 		Act(1);
@@ -339,11 +321,11 @@ public class CCardPlayTests
 	[Fact]
 	public void ReloadSpendsAClipAndTime()
 	{
-		Deal(3, "Item_SubmachineGun_Name");
+		CNewGame.Equip(3, "Item_SubmachineGun_Name");
 		WeaponInfo pGun = Carried("Item_SubmachineGun_Name");
 		pGun.mnWeaponUses = 2;
 		pGun.mnClips = 1;
-		Top("Net01");
+		CNewGame.Top("Net01");
 		CSession.Do(Turn, "wait 3");
 		Act(1);
 		int nTime = Game.GameTime;
@@ -365,9 +347,9 @@ public class CCardPlayTests
 	[InlineData(false)]
 	public void LeavingTheBuildingRewardsThenTheShopReEnters(bool bAutoExit)
 	{
-		Deal(3, bAutoExit ? new[] { "Item_Jetpack_Name" } : new string[0]);
+		CNewGame.Equip(3, bAutoExit ? new[] { "Item_Jetpack_Name" } : new string[0]);
 		Carried("Item_LaserLance_Name").mnWeaponUses = 0;
-		Top("Net01");
+		CNewGame.Top("Net01");
 		CSession.Do(Turn, "wait 3");
 		Act(1);
 		Game.Wounds = 5;
@@ -381,7 +363,7 @@ public class CCardPlayTests
 			Assert.InRange(Game.ExitRounds, 1, 11);
 			Assert.Contains("more rooms to go", sOut + CSession.Do("show"));
 			Game.ExitRounds = 0;
-			Top("Net01");
+			CNewGame.Top("Net01");
 			CSession.Do(Turn, "wait 3");
 			nCards = Game.mlCurrentDeck.Count + Game.mlCurrentDiscard.Count;
 			Act(1, 1);
@@ -410,10 +392,10 @@ public class CCardPlayTests
 	[InlineData(3)]
 	public void ShopSellsASpareClipOrARefillForTwoPoints(int nButton)
 	{
-		Deal(3, "Item_Jetpack_Name", "Item_SubmachineGun_Name", "Item_Toolkit_Name");
+		CNewGame.Equip(3, "Item_Jetpack_Name", "Item_SubmachineGun_Name", "Item_Toolkit_Name");
 		Carried("Item_LaserLance_Name").mnWeaponUses = 0;
 		Carried("Item_Toolkit_Name").mnWeaponUses = 1;
-		Top("Net01");
+		CNewGame.Top("Net01");
 		CSession.Do(Turn, "wait 3");
 		Act(1, 2);
 		int nPoints = Game.EquipmentPoints;
@@ -435,8 +417,8 @@ public class CCardPlayTests
 	[InlineData("Zombie01", 6, "EndGame_Venom")]
 	public void ConditionEndsTheGameWithItsType(string sCard, int nSeed, string sEnd)
 	{
-		Deal(nSeed);
-		Top(sCard);
+		CNewGame.Equip(nSeed);
+		CNewGame.Top(sCard);
 		switch (sEnd)
 		{
 			case "EndGame_Wounds": Game.Reflex = 6; Game.Wounds = 1; break;
@@ -465,8 +447,8 @@ public class CCardPlayTests
 	[InlineData("Rad01", 6, "Item_HazmatSuit_Name", 0, 1)]
 	public void HudShowsConditionsWithArmourAndProtectionsApplied(string sCard, int nSeed, string sItem, int nWounds, int nRads)
 	{
-		Deal(nSeed, sItem);
-		Top(sCard);
+		CNewGame.Equip(nSeed, sItem);
+		CNewGame.Top(sCard);
 		Game.Reflex = 6;
 		Transform pHud = CUIManager.GetOverlay("UIScreen").transform.FindChild("GUILayer");
 		pHud.FindChild("Anchor - BottomRight/Locator02").position = new Vector3(230f, 0f, 0f);
@@ -493,8 +475,8 @@ public class CCardPlayTests
 	[InlineData(31, "Music_Game_04")]
 	public void ClockChangesTheMusicAndNightFallsFrom60(int nTime, string sMusic)
 	{
-		Deal(3);
-		Top("Net01");
+		CNewGame.Equip(3);
+		CNewGame.Top("Net01");
 		Game.GameTime = nTime;
 
 		string sOut = CSession.Do(Turn, "wait 1", "show");
@@ -508,7 +490,7 @@ public class CCardPlayTests
 	[Fact]
 	public void EquipmentButtonShowsTheCarriedEquipmentAndBackReturns()
 	{
-		Deal(3, "Item_SubmachineGun_Name");
+		CNewGame.Equip(3, "Item_SubmachineGun_Name");
 
 		string sShown = CSession.Do("click \"UIScreen/GUILayer/Anchor - TopRight/Button_Equipment\"", "show");
 		Assert.Contains("screen: EquipmentSelection", sShown);
@@ -526,13 +508,13 @@ public class CCardPlayTests
 	[InlineData(false)]
 	public void DiceShowOnTheRollersAndFadeOnReset(bool bDice)
 	{
-		Deal(3);
+		CNewGame.Equip(3);
 		if (!bDice)
 		{
 			CSession.Do("click \"UIScreen/GUILayer/Anchor - TopLeft/Button_Pause\"", "click Pause/Button_Options",
 				"click Options/mpDiceEnabledButton", "click Options/mpBack", "click Pause/Button_Back");
 		}
-		Top("Pit01");
+		CNewGame.Top("Pit01");
 		Game.Reflex = 10;
 		CSession.Do(Turn, "wait 3", CNewGame.Hud(1), "wait 3");
 		int nFades = Engine.Roots().FindAll(o => o.name == "FX_Dice_Fade(Clone)").Count;

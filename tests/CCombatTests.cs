@@ -19,15 +19,8 @@ public class CCombatTests
 	/// </summary>
 	private static CGame Deal(string sUID, int nSeed, params string[] aItems)
 	{
-		CNewGame.ToFirstCard();
-		CGame pGame = CGameManager.mpGame;
-		pGame.mbShowTutorial = false;
-		foreach (string sItem in aItems)
-		{
-			pGame.Equipment.Add(new WeaponInfo(CStatsManager.GetEquipmentByName(sItem)));
-		}
-		pGame.mlCurrentDeck.Insert(0, CStatsManager.AllHouseCards.Find(c => c.Identifier == sUID));
-		pGame.GameState = EGameState.GS_SetCard;
+		CGame pGame = CNewGame.Equip(1, aItems);
+		CNewGame.Top(sUID);
 		UnityEngine.Random.seed = nSeed;
 		return pGame;
 	}

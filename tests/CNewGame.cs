@@ -66,4 +66,30 @@ public static class CNewGame
 		}
 		return sShown;
 	}
+
+	/// <summary>
+	/// As ToFirstCard, then the in-play tutorials off (they roll no dice) and the items given to
+	/// the player.
+	/// </summary>
+	public static CGame Equip(int nSeed, params string[] aItems)
+	{
+		ToFirstCard(nSeed: nSeed);
+		CGame pGame = CGameManager.mpGame;
+		pGame.mbShowTutorial = false;
+		foreach (string sItem in aItems)
+		{
+			pGame.Equipment.Add(new WeaponInfo(CStatsManager.GetEquipmentByName(sItem)));
+		}
+		return pGame;
+	}
+
+	/// <summary>
+	/// Deals the card with that identifier face down from the top of the current deck, as
+	/// CGame.SetCard deals it.
+	/// </summary>
+	public static void Top(string sUID)
+	{
+		CGameManager.mpGame.mlCurrentDeck.Insert(0, CStatsManager.AllHouseCards.Find(c => c.Identifier == sUID));
+		CGameManager.mpGame.GameState = EGameState.GS_SetCard;
+	}
 }
