@@ -3385,7 +3385,7 @@ public class CGame
                     else if (mpPlayer.mbSecondDeck == false)
                     {
                         // On deck one with a single card left, the next card comes from the front
-                        // of mlOtherDeck. mlCurrentDeck.Remove below does not take it from there.
+                        // of mlOtherDeck.
                         pCheckCard = mlOtherDeck[0];
                     }
                     Debug.Log("Check " + (pCheckCard != null ? pCheckCard.Identifier : "none"));
@@ -3400,7 +3400,7 @@ public class CGame
                     else
                     {
                         mlCurrentDiscard.Add(pCheckCard);
-                        mlCurrentDeck.Remove(pCheckCard);
+                        (mlCurrentDeck.Count > 1 ? mlCurrentDeck : mlOtherDeck).Remove(pCheckCard);
                         // Empties into the second deck, as DestroyCurrentCard does.
                         if (mpPlayer.mbSecondDeck == false && mlCurrentDeck.Count == 0)
                         {
@@ -3429,8 +3429,14 @@ public class CGame
                 // other deck except after the last card.
                 int nIndex = NGUITools.RandomRange(0, mlOtherDeck.Count - 1);
                 mlOtherDeck.Insert(nIndex, mlCurrentDeck[0]);
+                // The card leaves the current deck unbeaten, so the next card is dealt at once.
+                mlCurrentDeck.RemoveAt(0);
+                if (mpPlayer.mbSecondDeck == false && mlCurrentDeck.Count == 0)
+                {
+                    StartSecondDeck();
+                }
+                GameState = EGameState.GS_SetCard;
                 mpMessageBox.SetText(CLocalisationManager.GetText("Announcement_ItemUsedNamed", CLocalisationManager.ETextType.EAllText).Replace("%items", CLocalisationManager.GetText(mpCurrentItem.mpEquipment.Name, CLocalisationManager.ETextType.EAllText)));
-                DestroyCombatCard();
                 return true;
             }
 

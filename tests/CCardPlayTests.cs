@@ -549,4 +549,41 @@ public class CCardPlayTests
 		Assert.Empty(CGameManager.DiceRolled);
 		Assert.Equal(nFades + 2, Engine.Roots().FindAll(o => o.name == "FX_Dice_Fade(Clone)").Count);
 	}
+
+	// The decoy sends the mutant into deck two, unturned: neither discarded nor killed (no death
+	// radiation), and the next card is dealt.
+	[Fact]
+	public void DecoyShufflesTheCardIntoTheOtherDeck()
+	{
+		Deal(3, "Item_Decoy_Name");
+		Top("Mutant01");
+		int nDeck = Game.mlCurrentDeck.Count, nOther = CGameManager.mHouseDeck2.Count;
+
+		Act(1);
+		Pick("Item_Decoy_Name");
+
+		Assert.Equal(EGameState.GS_PreAction, Game.GameState);
+		Assert.Equal(nDeck - 1, Game.mlCurrentDeck.Count);
+		Assert.Equal(nOther + 1, CGameManager.mHouseDeck2.Count);
+		Assert.Empty(Game.mlCurrentDiscard);
+		Assert.Equal(0, Game.Radiation);
+	}
+
+	// The jetpack on deck one's last card skips it and deck two's first card, which leaves deck two.
+	[Fact]
+	public void JetpackOnTheLastCardOfDeckOneSkipsTheFirstOfDeckTwo()
+	{
+		Deal(3, "Item_Jetpack_Name");
+		Game.mlCurrentDeck.Clear();
+		Top("Zombie01");
+		int nOther = CGameManager.mHouseDeck2.Count;
+
+		Act(1);
+		Pick("Item_Jetpack_Name");
+		Act(1);
+
+		Assert.Same(CGameManager.mHouseDeck2, Game.mlCurrentDeck);
+		Assert.Equal(nOther - 1, Game.mlCurrentDeck.Count);
+		Assert.Equal(2, CGameManager.mHouseDeckDiscard1.Count);
+	}
 }
