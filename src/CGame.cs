@@ -813,7 +813,6 @@ public class CGame
                         else
                         {
                             mpCurrentItem = null;
-                            GameState = EGameState.GS_EndCard;
                             return;
                         }
 
@@ -4466,11 +4465,15 @@ public class CGame
         // Check effects
         int nCheckPoison = Poison;
         int nCheckRadiation = Radiation;
+        bool bHasDelt = false;
         if (pEnemy.HitEffects != null)
         {
             foreach (CombatEffect pEffect in pEnemy.HitEffects)
             {
-                ApplyCombatEffect(pEffect);
+                if (ApplyCombatEffect(pEffect) == true)
+                {
+                    bHasDelt = true;
+                }
             }
         }
         CGameManager.ExtraWoundsTest(pEnemy.MaximumWoundsCaused);
@@ -4493,8 +4496,12 @@ public class CGame
             GameState = EGameState.GS_TutorialConfirm;
         }
 
-        // Always ends back at the response. This write comes after any tutorial write above.
-        GameState = EGameState.GS_Responce;
+        // Ends back at the response, unless a hit effect has entered another state (an item to
+        // lose). This write comes after any tutorial write above.
+        if (bHasDelt == false)
+        {
+            GameState = EGameState.GS_Responce;
+        }
     }
     public void HideSuccess()
     {

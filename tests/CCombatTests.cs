@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Xunit;
 
 /// <summary>
@@ -384,5 +385,39 @@ public class CCombatTests
 		Assert.Equal(EGameState.GS_Responce, pGame.GameState);
 		Assert.Equal("Mutant01", pGame.mpCurrentCombat.Identifier);
 		Assert.Contains("Fight|", Buttons(CSession.Do("wait 1", "show")));
+	}
+
+	[Fact]
+	public void FailedEscapeStillTakesTheItemItsHitTakes()
+	{
+		// Seed 2: the agent wins the round; seed 1 then fails the escape (allowed here).
+		CGame pGame = Deal("Agent03", 2, "Item_Rope_Name", "Item_Map_Name");
+		typeof(CGame).GetField("mbCardIsEscapeable", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pGame, true);
+		pGame.HtH = 7;
+		Play("card", "Fight", "Roll", "pick");
+		int nItems = pGame.Equipment.Count;
+
+		UnityEngine.Random.seed = 1;
+		Play("Escape");
+		Assert.Equal(EGameState.GS_LoseEquipment, pGame.GameState);
+		Play("pick");
+
+		Assert.Equal(nItems - 1, pGame.Equipment.Count);
+		Assert.Equal(EGameState.GS_Responce, pGame.GameState);
+	}
+
+	[Fact]
+	public void SuicideAgentLeavesTheZombieTheChainsawDrewIn()
+	{
+		// Seed 3: the chainsaw misses the agent and its noise draws a zombie in.
+		CGame pGame = Deal("Agent07", 3, "Item_Chainsaw_Name");
+		Play("card", "Use Weapon", "pick");
+		Assert.Equal(2, pGame.mlCurrentCombat.Count);
+
+		// The agent's melee blows itself up; the zombie is still to be fought.
+		Play("Fight");
+
+		Assert.Equal(EGameState.GS_SelectEnemy, pGame.GameState);
+		Assert.Equal("Zombie", Assert.Single(pGame.mlCurrentCombat).Type);
 	}
 }
