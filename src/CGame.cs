@@ -813,7 +813,6 @@ public class CGame
                         else
                         {
                             mpCurrentItem = null;
-                            GameState = EGameState.GS_EndCard;
                             return;
                         }
 
@@ -3385,7 +3384,7 @@ public class CGame
                     else if (mpPlayer.mbSecondDeck == false)
                     {
                         // On deck one with a single card left, the next card comes from the front
-                        // of mlOtherDeck. mlCurrentDeck.Remove below does not take it from there.
+                        // of mlOtherDeck.
                         pCheckCard = mlOtherDeck[0];
                     }
                     Debug.Log("Check " + (pCheckCard != null ? pCheckCard.Identifier : "none"));
@@ -3400,7 +3399,7 @@ public class CGame
                     else
                     {
                         mlCurrentDiscard.Add(pCheckCard);
-                        mlCurrentDeck.Remove(pCheckCard);
+                        (mlCurrentDeck.Count > 1 ? mlCurrentDeck : mlOtherDeck).Remove(pCheckCard);
                         // Empties into the second deck, as DestroyCurrentCard does.
                         if (mpPlayer.mbSecondDeck == false && mlCurrentDeck.Count == 0)
                         {
@@ -3429,8 +3428,14 @@ public class CGame
                 // other deck except after the last card.
                 int nIndex = NGUITools.RandomRange(0, mlOtherDeck.Count - 1);
                 mlOtherDeck.Insert(nIndex, mlCurrentDeck[0]);
+                // The card leaves the current deck unbeaten, so the next card is dealt at once.
+                mlCurrentDeck.RemoveAt(0);
+                if (mpPlayer.mbSecondDeck == false && mlCurrentDeck.Count == 0)
+                {
+                    StartSecondDeck();
+                }
+                GameState = EGameState.GS_SetCard;
                 mpMessageBox.SetText(CLocalisationManager.GetText("Announcement_ItemUsedNamed", CLocalisationManager.ETextType.EAllText).Replace("%items", CLocalisationManager.GetText(mpCurrentItem.mpEquipment.Name, CLocalisationManager.ETextType.EAllText)));
-                DestroyCombatCard();
                 return true;
             }
 
@@ -4460,11 +4465,15 @@ public class CGame
         // Check effects
         int nCheckPoison = Poison;
         int nCheckRadiation = Radiation;
+        bool bHasDelt = false;
         if (pEnemy.HitEffects != null)
         {
             foreach (CombatEffect pEffect in pEnemy.HitEffects)
             {
-                ApplyCombatEffect(pEffect);
+                if (ApplyCombatEffect(pEffect) == true)
+                {
+                    bHasDelt = true;
+                }
             }
         }
         CGameManager.ExtraWoundsTest(pEnemy.MaximumWoundsCaused);
@@ -4487,8 +4496,12 @@ public class CGame
             GameState = EGameState.GS_TutorialConfirm;
         }
 
-        // Always ends back at the response. This write comes after any tutorial write above.
-        GameState = EGameState.GS_Responce;
+        // Ends back at the response, unless a hit effect has entered another state (an item to
+        // lose). This write comes after any tutorial write above.
+        if (bHasDelt == false)
+        {
+            GameState = EGameState.GS_Responce;
+        }
     }
     public void HideSuccess()
     {
