@@ -537,8 +537,8 @@ public class CCardPlayTests
 	[Fact]
 	public void DecoyShufflesTheCardIntoTheOtherDeck()
 	{
-		Deal(3, "Item_Decoy_Name");
-		Top("Mutant01");
+		CNewGame.Equip(3, "Item_Decoy_Name");
+		CNewGame.Top("Mutant01");
 		int nDeck = Game.mlCurrentDeck.Count, nOther = CGameManager.mHouseDeck2.Count;
 
 		Act(1);
@@ -555,9 +555,9 @@ public class CCardPlayTests
 	[Fact]
 	public void JetpackOnTheLastCardOfDeckOneSkipsTheFirstOfDeckTwo()
 	{
-		Deal(3, "Item_Jetpack_Name");
+		CNewGame.Equip(3, "Item_Jetpack_Name");
 		Game.mlCurrentDeck.Clear();
-		Top("Zombie01");
+		CNewGame.Top("Zombie01");
 		int nOther = CGameManager.mHouseDeck2.Count;
 
 		Act(1);
