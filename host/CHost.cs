@@ -294,21 +294,7 @@ public static class CHost
 	/// </summary>
 	private static GameObject Named(string sName)
 	{
-		try
-		{
-			return CUIManager.GetScreen(sName);
-		}
-		catch (KeyNotFoundException)
-		{
-		}
-		try
-		{
-			return CUIManager.GetOverlay(sName);
-		}
-		catch (KeyNotFoundException)
-		{
-			return null;
-		}
+		return CUIManager.GetScreen(sName) ?? CUIManager.GetOverlay(sName);
 	}
 
 	/// <summary>

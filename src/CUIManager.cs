@@ -140,19 +140,23 @@ public static class CUIManager
 	}
 
 	/// <summary>
-	/// Returns the named screen's object.
+	/// Returns the named screen's object, or null when the scene has none of that name.
 	/// </summary>
 	public static GameObject GetScreen(string name)
 	{
-		return mlScreens[name];
+		GameObject pScreen;
+		mlScreens.TryGetValue(name, out pScreen);
+		return pScreen;
 	}
 
 	/// <summary>
-	/// Returns the named overlay's object.
+	/// Returns the named overlay's object, or null when the scene has none of that name.
 	/// </summary>
 	public static GameObject GetOverlay(string name)
 	{
-		return mlOverlays[name];
+		GameObject pOverlay;
+		mlOverlays.TryGetValue(name, out pOverlay);
+		return pOverlay;
 	}
 
 	/// <summary>
