@@ -172,7 +172,6 @@ public class CComponentTests
 	[Fact]
 	public void ScenesSetTheFrameRateAndStartThePlugIns()
 	{
-		typeof(FlurryAnalyticsListener).GetField("_instanceFound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Assert.Contains("FlurryAnalytics.LogEvent(GameStarted)", CSession.Boot());
 		string sRun = CSession.Do("add Analytics FlurryAnalyticsListener", "add Analytics2 FlurryAnalyticsListener", "add Scene SceneController", "wait 0.1");
 		GameObject pAnalytics = GameObject.Find("Analytics");
