@@ -12,7 +12,6 @@ using Xunit;
 /// </summary>
 public class CCardPlayTests
 {
-	const string Turn = "click \"UI Root (2D)/Card_House_Parent\"";
 
 	static CGame Game { get { return CGameManager.mpGame; } }
 
@@ -68,7 +67,7 @@ public class CCardPlayTests
 		CNewGame.Equip(nSeed);
 		CNewGame.Top(sCard);
 		Game.Reflex = nReflex;
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 		int nWounds = Game.Wounds, nTime = Game.GameTime;
 
 		string sOut = Act(1);
@@ -91,7 +90,7 @@ public class CCardPlayTests
 	{
 		CNewGame.Equip(nSeed, "Item_Toolkit_Name");
 		CNewGame.Top("Door01");
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 		int nScore = Game.GameScore;
 
 		Act(2);
@@ -114,7 +113,7 @@ public class CCardPlayTests
 		List<StatsCardBase> lBehind = Game.mlCurrentDeck.GetRange(1, 2);
 		Game.mlCurrentDeck.RemoveRange(1, 2);
 		Game.mlCurrentDiscard.AddRange(lBehind);
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 
 		if (bShoot)
 		{
@@ -145,7 +144,7 @@ public class CCardPlayTests
 		CNewGame.Equip(5, sItem == "" ? new string[0] : new[] { sItem });
 		Game.Skill = eSkill;
 		CNewGame.Top("Chasm01");
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 
 		Act(1);
 		if (sItem != "")
@@ -164,7 +163,7 @@ public class CCardPlayTests
 	{
 		CNewGame.Equip(3);
 		CNewGame.Top("Ambush01");
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 
 		Act(1);
 
@@ -183,7 +182,7 @@ public class CCardPlayTests
 	{
 		CNewGame.Equip(nSeed);
 		CNewGame.Top(sCard);
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 
 		Act(1);
 
@@ -196,7 +195,7 @@ public class CCardPlayTests
 	{
 		CNewGame.Equip(3);
 		CNewGame.Top("FirstAid01");
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 
 		Act(1);
 
@@ -214,7 +213,7 @@ public class CCardPlayTests
 		CNewGame.Equip(3, "Item_SubmachineGun_Name");
 		Carried("Item_LaserLance_Name").mnWeaponUses = 1;
 		CNewGame.Top("Dump01");
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 
 		Act(nButton);
 		Pick(sItem, sScreen);
@@ -231,7 +230,7 @@ public class CCardPlayTests
 	{
 		CNewGame.Equip(3);
 		CNewGame.Top("Secret01");
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 		Act(1);
 		int nPassage = Game.BypassRounds;
 		Assert.True(nPassage >= 3, "the passage is 2d6+1 cards long");
@@ -254,13 +253,13 @@ public class CCardPlayTests
 		CNewGame.Top("Net01");
 		CNewGame.Top("Net01");
 		Game.mlCurrentDeck.RemoveRange(2, Game.mlCurrentDeck.Count - 2);
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 		Act(1, 1);
 		Assert.Equal(EGameState.GS_PreAction, Game.GameState);
 		Assert.Same(CGameManager.mHouseDeck1, Game.mlCurrentDeck);
 		Assert.Single(Game.mlCurrentDiscard);
 
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 		Act(1, 1);
 
 		Assert.Equal(EGameState.GS_PreAction, Game.GameState);
@@ -277,7 +276,7 @@ public class CCardPlayTests
 	{
 		CNewGame.Equip(nSeed, "Item_SubmachineGun_Name");
 		CNewGame.Top("Dump02");
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 		Act(2);
 		Pick("Item_SubmachineGun_Name");
 		int nTime = Game.GameTime;
@@ -302,7 +301,7 @@ public class CCardPlayTests
 		CNewGame.Equip(3, "Item_SubmachineGun_Name", sItem);
 		CNewGame.Top("Net01");
 		Game.Wounds = 10;
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 		Act(1);
 
 		Act(2);
@@ -326,7 +325,7 @@ public class CCardPlayTests
 		pGun.mnWeaponUses = 2;
 		pGun.mnClips = 1;
 		CNewGame.Top("Net01");
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 		Act(1);
 		int nTime = Game.GameTime;
 
@@ -340,7 +339,7 @@ public class CCardPlayTests
 	}
 
 	// Leave Building needs a spent lance. The jetpack's AutoExit leaves at once; otherwise the
-	// countdown (here set to its last card) ends at End Turn. Out, the wounds are restored, the
+	// countdown (here set to its last card) ends at End CNewGame.Card. Out, the wounds are restored, the
 	// shop sells a machete and Finish re-enters with the discards shuffled back in.
 	[Theory]
 	[InlineData(true)]
@@ -350,7 +349,7 @@ public class CCardPlayTests
 		CNewGame.Equip(3, bAutoExit ? new[] { "Item_Jetpack_Name" } : new string[0]);
 		Carried("Item_LaserLance_Name").mnWeaponUses = 0;
 		CNewGame.Top("Net01");
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 		Act(1);
 		Game.Wounds = 5;
 		int nTime = Game.GameTime, nPoints = Game.EquipmentPoints;
@@ -364,7 +363,7 @@ public class CCardPlayTests
 			Assert.Contains("more rooms to go", sOut + CSession.Do("show"));
 			Game.ExitRounds = 0;
 			CNewGame.Top("Net01");
-			CSession.Do(Turn, "wait 3");
+			CSession.Do(CNewGame.Card, "wait 3");
 			nCards = Game.mlCurrentDeck.Count + Game.mlCurrentDiscard.Count;
 			Act(1, 1);
 			nTime -= 3;
@@ -396,7 +395,7 @@ public class CCardPlayTests
 		Carried("Item_LaserLance_Name").mnWeaponUses = 0;
 		Carried("Item_Toolkit_Name").mnWeaponUses = 1;
 		CNewGame.Top("Net01");
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 		Act(1, 2);
 		int nPoints = Game.EquipmentPoints;
 
@@ -427,7 +426,7 @@ public class CCardPlayTests
 			case "EndGame_Venom": Game.Endurance = 1; Game.HtH = 7; break;
 		}
 
-		string sOut = CSession.Do(Turn, "wait 3");
+		string sOut = CSession.Do(CNewGame.Card, "wait 3");
 		for (int i = 0; i < 4 && Game != null; i++)
 		{
 			sOut += Act(1);
@@ -452,7 +451,7 @@ public class CCardPlayTests
 		Game.Reflex = 6;
 		Transform pHud = CUIManager.GetOverlay("UIScreen").transform.FindChild("GUILayer");
 		pHud.FindChild("Anchor - BottomRight/Locator02").position = new Vector3(230f, 0f, 0f);
-		CSession.Do(Turn, "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3");
 
 		Act(1);
 		if (Game.GameState == EGameState.GS_StartReflex)
@@ -479,7 +478,7 @@ public class CCardPlayTests
 		CNewGame.Top("Net01");
 		Game.GameTime = nTime;
 
-		string sOut = CSession.Do(Turn, "wait 1", "show");
+		string sOut = CSession.Do(CNewGame.Card, "wait 1", "show");
 
 		Assert.Equal(sMusic, typeof(CGame).GetField("LastMusic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
 		Assert.Equal(nTime == 61, sOut.Contains("Night falls."));
@@ -497,7 +496,7 @@ public class CCardPlayTests
 		Assert.Contains("mpTextTitle: Laser Lance", sShown);
 		Assert.Contains("mpTextTitle: Submachine Gun", sShown);
 
-		sShown = CSession.Do("click \"EquipmentSelection/EquipmentCards/Anchor - BottomLeft/Button_Cancel\"", "show", Turn);
+		sShown = CSession.Do("click \"EquipmentSelection/EquipmentCards/Anchor - BottomLeft/Button_Cancel\"", "show", CNewGame.Card);
 		Assert.Contains("screen: Game", sShown);
 		Assert.NotEqual(EGameState.GS_PreAction, Game.GameState);
 	}
@@ -516,7 +515,7 @@ public class CCardPlayTests
 		}
 		CNewGame.Top("Pit01");
 		Game.Reflex = 10;
-		CSession.Do(Turn, "wait 3", CNewGame.Hud(1), "wait 3");
+		CSession.Do(CNewGame.Card, "wait 3", CNewGame.Hud(1), "wait 3");
 		int nFades = Engine.Roots().FindAll(o => o.name == "FX_Dice_Fade(Clone)").Count;
 		CSession.Do(CNewGame.Hud(1));
 

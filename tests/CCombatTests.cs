@@ -10,7 +10,6 @@ using Xunit;
 /// </summary>
 public class CCombatTests
 {
-	private const string Card = "click \"UI Root (2D)/Card_House_Parent\"";
 	private const string ItemContinue = "click \"EquipmentSelection/EquipmentCards/Anchor - BottomRight/Button_Continue\"";
 	private const string CardContinue = "click \"CardSelect/GUILayer/Anchor - BottomRight/Button_Continue\"";
 
@@ -53,7 +52,7 @@ public class CCombatTests
 			string sShown = CSession.Do("wait 1", "show");
 			if (sStep == "card")
 			{
-				sOut += CSession.Do(Card, "wait 1");
+				sOut += CSession.Do(CNewGame.Card, "wait 1");
 			}
 			else if (sStep == "pick")
 			{
@@ -91,7 +90,7 @@ public class CCombatTests
 		CGame pGame = Deal("Rats01", 1);
 		int nTime = pGame.GameTime;
 
-		string sShown = CSession.Do(Card, "wait 1", "show");
+		string sShown = CSession.Do(CNewGame.Card, "wait 1", "show");
 
 		Assert.Equal(EGameState.GS_Responce, pGame.GameState);
 		Assert.Equal(nTime - 1, pGame.GameTime);

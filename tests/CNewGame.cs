@@ -12,6 +12,16 @@ public static class CNewGame
 	public const string Continue = "click Equipment/EquipmentCards/Anchor - BottomRight/Button_Continue";
 
 	/// <summary>
+	/// The comic's Skip button.
+	/// </summary>
+	public const string Skip = "click MotionComic/ScreenLayer/Anchor - BottomLeft/Button_SkipComic";
+
+	/// <summary>
+	/// The house card on the table, clicked to turn it.
+	/// </summary>
+	public const string Card = "click UI Root (2D)/Card_House_Parent";
+
+	/// <summary>
 	/// A click on the HUD's action button n (1 to 4).
 	/// </summary>
 	public static string Hud(int n)
@@ -36,7 +46,7 @@ public static class CNewGame
 	/// </summary>
 	public static string ToCharacterCreation(EGameDifficulty eDifficulty = EGameDifficulty.GD_Easy, bool bTutorials = false, int nSeed = 1)
 	{
-		return ToComic(eDifficulty, bTutorials, nSeed) + CSession.Do("click MotionComic/ScreenLayer/Anchor - BottomLeft/Button_SkipComic", "wait 0.2");
+		return ToComic(eDifficulty, bTutorials, nSeed) + CSession.Do(Skip, "wait 0.2");
 	}
 
 	/// <summary>

@@ -10,7 +10,6 @@ using Xunit;
 public class CNewGameTests
 {
 	const string Next = "click MotionComic/ScreenLayer/Anchor - BottomRight/Button_NextScene";
-	const string Skip = "click MotionComic/ScreenLayer/Anchor - BottomLeft/Button_SkipComic";
 	const string Category = "click Equipment/EquipmentCards/Anchor - Center/";
 
 	[Theory]
@@ -75,7 +74,7 @@ public class CNewGameTests
 	public void SkipComicEntersTheGameAtOnce()
 	{
 		CNewGame.ToComic(EGameDifficulty.GD_Easy);
-		CSession.Do(Skip);
+		CSession.Do(CNewGame.Skip);
 
 		Assert.Equal("Game", CUIManager.ActiveScreen);
 	}

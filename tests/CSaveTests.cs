@@ -10,7 +10,6 @@ using Xunit;
 public class CSaveTests
 {
 	const string Pause = "click \"UIScreen/GUILayer/Anchor - TopRight/Button_Pause\"";
-	const string Card = "click \"UI Root (2D)/Card_House_Parent\"";
 
 	/// <summary>The click on a button of the Pause screen.</summary>
 	static string PauseButton(string sName)
@@ -61,7 +60,7 @@ public class CSaveTests
 	/// </summary>
 	static string PlayToEnd()
 	{
-		string sOut = CSession.Do(Card, "wait 3");
+		string sOut = CSession.Do(CNewGame.Card, "wait 3");
 		for (int i = 0; i < 12 && CGameManager.mpGame != null; i++)
 		{
 			sOut += CUIManager.ActiveScreen == "EquipmentSelection"
