@@ -1905,11 +1905,12 @@ public class CGame
                         {
                             CSoundManager.PlaySFX(pEquipment.mpEquipment.Sound);
                         }
-                        // On success the card is flipped and removed. The break skips the second
-                        // UseItem below, so the item is spent only once.
+                        // Every outcome spends a use, before the state is set, so that the action
+                        // buttons are built from what is left.
+                        UseItem(pEquipment);
+                        // On success the card is flipped and removed.
                         if (meItemUsage == EItemUseage.IU_Succeed)
                         {
-                            UseItem(pEquipment);
                             CGameManager.InstantiateEffect(pEquipment.mpEquipment.EquipmentFX);
                             ReduceTime(1);
                             FlipCard();
@@ -1928,8 +1929,6 @@ public class CGame
                             GameState = EGameState.GS_PreAction;
                         }
 
-                        // Used and Failed outcomes still spend a use here.
-                        UseItem(pEquipment);
                         mpCurrentItem = null;
                     }
                     break;
@@ -4602,11 +4601,11 @@ public class CGame
             // TUTORIAL
             if (mbShowTutorial == true && CGameManager.GetTutorialComplete(ETutorial.T_DayNight) == false)
             {
-                // The tutorial returns to the card end or to a new card, whichever fits the state
-                // at the time.
-                if (GameState == EGameState.GS_EndCard)
+                // The tutorial returns to the card end, the exit or a new card, whichever fits the
+                // state at the time.
+                if (GameState == EGameState.GS_EndCard || GameState == EGameState.GS_ExitBuilding)
                 {
-                    meTargetState = EGameState.GS_EndCard;
+                    meTargetState = GameState;
                 }
                 else
                 {

@@ -961,7 +961,6 @@ public static class CGameManager
 
                             mpGame.Wounds += wounds;
                             mpGame.EquipmentPoints += equip;
-                            mpGame.GameTime -= timeLost * 2;
 
                             // Leaving always restores the item named by "Item_LaserLance_Name",
                             // either adding a fresh copy or refilling its uses.
@@ -988,6 +987,8 @@ public static class CGameManager
 
                             CUIManager.GetOverlay("MessageBox").GetComponent<CMessageBoxOverlay>().SetText(equipMsg, string.Empty, string.Empty);
                             mpGame.GameState = EGameState.GS_ExitBuilding;
+                            // Through ReduceTime, so that music bands and nightfall are met on the way out.
+                            mpGame.ReduceTime(timeLost * 2);
 
                             // The discard pile goes back into the current deck and is shuffled,
                             // then the discard pile is emptied.
@@ -1702,6 +1703,7 @@ public static class CGameManager
 		mpSaveStats.mnCurrentTime = PlayerPrefs.GetInt(slotNo + "_Time");
 
 		mpSaveStats.meDifficulty = (EGameDifficulty)PlayerPrefs.GetInt(slotNo + "_Difficulty");
+		meGameDifficulty = mpSaveStats.meDifficulty;
 
 		mpSaveStats.mnBypassRounds = PlayerPrefs.GetInt(slotNo + "_Bypass", 0);
 		mpSaveStats.mnExitRounds = PlayerPrefs.GetInt(slotNo + "_Exit", 0);

@@ -352,6 +352,7 @@ public class CCardPlayTests
 		CSession.Do(CNewGame.Card, "wait 3");
 		Act(1);
 		Game.Wounds = 5;
+		Game.GameTime = 61;
 		int nTime = Game.GameTime, nPoints = Game.EquipmentPoints;
 		int nCards = Game.mlCurrentDeck.Count + Game.mlCurrentDiscard.Count;
 
@@ -365,11 +366,15 @@ public class CCardPlayTests
 			CNewGame.Top("Net01");
 			CSession.Do(CNewGame.Card, "wait 3");
 			nCards = Game.mlCurrentDeck.Count + Game.mlCurrentDiscard.Count;
-			Act(1, 1);
-			nTime -= 3;
+			Act(1);
+			nTime = Game.GameTime = 61;
+			Act(1);
 		}
 
 		Assert.Equal(EGameState.GS_ExitBuilding, Game.GameState);
+		// The time lost on the way out crosses nightfall: its music and message come with it.
+		Assert.Equal("Music_Game_03", typeof(CGame).GetField("LastMusic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+		Assert.Contains("Night falls.", CSession.Do("show"));
 		Assert.True(Game.Wounds > 5, "leaving restores wounds");
 		Assert.True(Game.EquipmentPoints >= nPoints && Game.GameTime < nTime);
 		Assert.Equal(3, Carried("Item_LaserLance_Name").mnWeaponUses);

@@ -121,6 +121,11 @@ public class CCombatTests
 		Assert.Equal(nScore, pGame.GameScore);
 		Assert.Equal(nUses == 1 ? -1 : nUses - 1, Uses(pGame, sItem));
 		Assert.Equal(nDiscards + nSkipped, pGame.mlCurrentDiscard.Count);
+		if (eState == EGameState.GS_PreAction)
+		{
+			// The spent grenade was the only item for the card: Use Item is no longer offered.
+			Assert.DoesNotContain("Use Item|", Buttons(CSession.Do("wait 1", "show")));
+		}
 	}
 
 	[Fact]

@@ -28,7 +28,6 @@ public class CDataTests
 	public void NewGameDealsBothDecksWithTheDarknessInsideTheSecond()
 	{
 		CSession.Boot();
-		CGameManager.meGameDifficulty = EGameDifficulty.GD_Easy;
 		CGameManager.CreateGame();
 
 		Assert.NotEmpty(CGameManager.mHouseDeck1);

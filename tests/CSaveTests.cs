@@ -135,7 +135,7 @@ public class CSaveTests
 	[Fact]
 	public void SavedGameLoadsAfterARestartFromLoadAndContinue()
 	{
-		CNewGame.ToFirstCard();
+		CNewGame.ToFirstCard(EGameDifficulty.GD_Medium);
 		PlayerStats pPlayer = CGameManager.mpGame.mpPlayer;
 		pPlayer.mnWounds = 9;
 		pPlayer.mnRadiation = 2;
@@ -167,6 +167,8 @@ public class CSaveTests
 			Assert.Equal("Zombie01", CGameManager.mpGame.mpCurrentCard.Identifier);
 			Assert.Equal(pDiscard.Identifier, Assert.Single(CGameManager.mHouseDeckDiscard1).Identifier);
 			Assert.Equal(EGameState.GS_PreAction, CGameManager.mpGame.GameState);
+			// The shop's Medium-only reveal reads the loaded game's difficulty.
+			Assert.Equal(EGameDifficulty.GD_Medium, CGameManager.meGameDifficulty);
 		};
 		CSession.Do(Slot(2), "wait 2");
 		pAssertLoaded();

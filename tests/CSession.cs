@@ -21,12 +21,13 @@ public static class CSession
 		{
 			Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
 		}
-		// A new run of the program starts with no sounds registered, no analytics listener and no
-		// game: the sound manager registers its sounds and the listener keeps its first object once
-		// per run, and the game lives in a static.
+		// A new run of the program starts with no sounds registered, no analytics listener, no
+		// game and the default difficulty: the sound manager registers its sounds and the listener
+		// keeps its first object once per run, and the game and its difficulty live in statics.
 		typeof(CSoundManager).GetField("mSFX", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		typeof(FlurryAnalyticsListener).GetField("_instanceFound", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		CGameManager.mpGame = null;
+		CGameManager.meGameDifficulty = EGameDifficulty.GD_Easy;
 		return Capture(() => CHost.Boot(nSeed));
 	}
 
