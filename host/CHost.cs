@@ -19,6 +19,7 @@ public static class CHost
 {
 	/// <summary>
 	/// Boots, then runs each line of standard input until the session ends; end of input quits.
+	/// --screen WxH[@dpi] is the device's screen.
 	/// </summary>
 	static int Main(string[] args)
 	{
@@ -26,6 +27,13 @@ public static class CHost
 		for (int i = 0; i + 1 < args.Length; i++)
 			if (args[i] == "--seed")
 				nSeed = int.Parse(args[i + 1], CultureInfo.InvariantCulture);
+			else if (args[i] == "--screen")
+			{
+				string[] aScreen = args[i + 1].Split('x', '@');
+				Engine.ScreenWidth = int.Parse(aScreen[0], CultureInfo.InvariantCulture);
+				Engine.ScreenHeight = int.Parse(aScreen[1], CultureInfo.InvariantCulture);
+				Engine.ScreenDpi = aScreen.Length > 2 ? float.Parse(aScreen[2], CultureInfo.InvariantCulture) : 0f;
+			}
 		Boot(nSeed);
 		string sLine;
 		while ((sLine = Console.ReadLine()) != null)
@@ -162,20 +170,37 @@ public static class CHost
 		}
 		Component pComponent = Engine.GetExisting(pTarget, pType);
 		FieldInfo pField = pType.GetField(lWords[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-		if (pComponent == null || pField == null)
+		// An engine type keeps some inspector values as properties, such as a Transform's localPosition.
+		PropertyInfo pProperty = pField == null ? pType.GetProperty(lWords[1], BindingFlags.Public | BindingFlags.Instance) : null;
+		if (pComponent == null || (pField == null && (pProperty == null || !pProperty.CanWrite)))
 			return "no " + lWords[0] + "." + lWords[1] + " on " + sPath;
 		try
 		{
-			Type pElement = pField.FieldType.GetElementType();
-			pField.SetValue(pComponent, pField.FieldType.IsEnum ? Enum.Parse(pField.FieldType, lWords[2], true)
+			Type pValueType = pField != null ? pField.FieldType : pProperty.PropertyType;
+			Type pElement = pValueType.GetElementType();
+			object pValue = pValueType.IsEnum ? Enum.Parse(pValueType, lWords[2], true)
 				: pElement != null && typeof(UnityEngine.Object).IsAssignableFrom(pElement) ? Assets(pElement, lWords[2])
-				: Convert.ChangeType(lWords[2], pField.FieldType, CultureInfo.InvariantCulture));
+				: pValueType == typeof(Vector3) ? Vector(lWords[2])
+				: Convert.ChangeType(lWords[2], pValueType, CultureInfo.InvariantCulture);
+			if (pField != null)
+				pField.SetValue(pComponent, pValue);
+			else
+				pProperty.SetValue(pComponent, pValue);
 		}
 		catch (Exception)
 		{
 			return "bad value for " + lWords[1] + ": " + lWords[2];
 		}
 		return null;
+	}
+
+	/// <summary>
+	/// A Vector3 written x,y,z.
+	/// </summary>
+	private static Vector3 Vector(string sWord)
+	{
+		float[] aValues = Array.ConvertAll(sWord.Split(','), s => float.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture));
+		return aValues.Length == 3 ? new Vector3(aValues[0], aValues[1], aValues[2]) : throw new FormatException(sWord);
 	}
 
 	/// <summary>
@@ -196,8 +221,8 @@ public static class CHost
 	}
 
 	/// <summary>
-	/// Prints the active screen and overlays, then each active label under them with its text, and
-	/// each disabled button.
+	/// Prints the active screen and overlays, then each active label under them with its text, each
+	/// disabled button, and each die rolled since the last reset with the face it shows.
 	/// </summary>
 	private static void Show()
 	{
@@ -214,6 +239,17 @@ public static class CHost
 			GameObject pObject = Named(sName);
 			if (pObject != null)
 				ShowUnder(pObject.transform, sName, lActive);
+		}
+		if (CGameManager.DiceRolled == null)
+			return;
+		// The face is read back from the die's rotation, with the directions that DiceRoller.RollDice
+		// turns faces 1 to 6 to.
+		Vector3[] aFaces = { Vector3.right, Vector3.up, Vector3.back, Vector3.forward, Vector3.down, Vector3.left };
+		foreach (Transform pThrow in CGameManager.DiceRolled)
+		{
+			Quaternion pRotation = pThrow.FindChild("Bone001/Dice").rotation;
+			int nFace = Array.FindIndex(aFaces, v => Quaternion.LookRotation(v).Equals(pRotation)) + 1;
+			Console.WriteLine("dice " + pThrow.parent.gameObject.name + ": " + nFace);
 		}
 	}
 
@@ -243,8 +279,9 @@ public static class CHost
 	}
 
 	/// <summary>
-	/// Resolves a path: first a screen or overlay name, else a root object; then children, made if
-	/// absent. A name written name[i] picks the i-th object of that name. Null for a bad path.
+	/// Resolves a path: first a screen or overlay name, else a root object; then for each name the
+	/// nearest object of that name below, made as a child if there is none. A name written name[i]
+	/// picks the i-th child of that name. Null for a bad path.
 	/// </summary>
 	private static GameObject Find(string sPath)
 	{
@@ -279,7 +316,7 @@ public static class CHost
 					return null;
 			}
 			else if (pCurrent != null)
-				pCurrent = pCurrent.FindChild(sName);
+				pCurrent = Below(pCurrent, sName) ?? pCurrent.FindChild(sName);
 			else
 			{
 				GameObject pRoot = Named(sName);
@@ -287,6 +324,23 @@ public static class CHost
 			}
 		}
 		return pCurrent.gameObject;
+	}
+
+	/// <summary>
+	/// The object of that name nearest below pFrom, looked for level by level, or null.
+	/// </summary>
+	private static Transform Below(Transform pFrom, string sName)
+	{
+		Queue<Transform> lLevel = new Queue<Transform>();
+		lLevel.Enqueue(pFrom);
+		while (lLevel.Count > 0)
+			foreach (Transform pChild in lLevel.Dequeue())
+			{
+				if (pChild.gameObject.name == sName)
+					return pChild;
+				lLevel.Enqueue(pChild);
+			}
+		return null;
 	}
 
 	/// <summary>

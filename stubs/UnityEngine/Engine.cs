@@ -18,6 +18,10 @@ namespace UnityEngine
 		/// <summary>Set by Application.Quit (which also saves PlayerPrefs); the host reads it and ends.</summary>
 		public static bool QuitRequested;
 
+		/// <summary>The device's screen that Screen answers: pixels, and dots per inch (0: unknown, a desktop).</summary>
+		public static int ScreenWidth = 1024, ScreenHeight = 768;
+		public static float ScreenDpi;
+
 		/// <summary>Live scene roots, active or not (prefab templates are not among them).</summary>
 		internal static List<GameObject> mRoots = new List<GameObject>();
 		/// <summary>Frames run so far, and the game time they covered.</summary>

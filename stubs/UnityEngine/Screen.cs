@@ -1,4 +1,5 @@
-// Stand-in for Unity's Screen (Unity cannot be had here): a 1024x768 desktop screen whose dpi is unknown (0),
+// Stand-in for Unity's Screen (Unity cannot be had here): the device's screen, which the host sets through
+// Engine.ScreenWidth, ScreenHeight and ScreenDpi; by default a 1024x768 desktop screen whose dpi is unknown (0),
 // so Screen.width / Screen.dpi is +Infinity (the Standard scenes).
 namespace UnityEngine
 {
@@ -8,19 +9,19 @@ namespace UnityEngine
 		/// <summary>Width in pixels.</summary>
 		public static int width
 		{
-			get { return 1024; }
+			get { return Engine.ScreenWidth; }
 		}
 
 		/// <summary>Height in pixels.</summary>
 		public static int height
 		{
-			get { return 768; }
+			get { return Engine.ScreenHeight; }
 		}
 
-		/// <summary>Dots per inch: unknown on a desktop, 0.</summary>
+		/// <summary>Dots per inch: 0 when unknown, as on a desktop.</summary>
 		public static float dpi
 		{
-			get { return 0f; }
+			get { return Engine.ScreenDpi; }
 		}
 	}
 }
