@@ -15,6 +15,16 @@ public class CCardPlayTests
 
 	static CGame Game { get { return CGameManager.mpGame; } }
 
+	/// <summary>The music the game last asked for.</summary>
+	static object LastMusic { get { return typeof(CGame).GetField("LastMusic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); } }
+
+	/// <summary>Deals the card with that identifier face down on top and turns it.</summary>
+	static void Turn(string sUID)
+	{
+		CNewGame.Top(sUID);
+		CSession.Do(CNewGame.Card, "wait 3");
+	}
+
 	/// <summary>Clicks the HUD's action buttons in turn, each followed by the wait its dice need.</summary>
 	static string Act(params int[] lButtons)
 	{
@@ -89,8 +99,7 @@ public class CCardPlayTests
 	public void TrapToolAvoidsTheTrapOrCostsARound(int nSeed, bool bAvoided)
 	{
 		CNewGame.Equip(nSeed, "Item_Toolkit_Name");
-		CNewGame.Top("Door01");
-		CSession.Do(CNewGame.Card, "wait 3");
+		Turn("Door01");
 		int nScore = Game.GameScore;
 
 		Act(2);
@@ -143,8 +152,7 @@ public class CCardPlayTests
 	{
 		CNewGame.Equip(5, sItem == "" ? new string[0] : new[] { sItem });
 		Game.Skill = eSkill;
-		CNewGame.Top("Chasm01");
-		CSession.Do(CNewGame.Card, "wait 3");
+		Turn("Chasm01");
 
 		Act(1);
 		if (sItem != "")
@@ -162,8 +170,7 @@ public class CCardPlayTests
 	public void AmbushIsFoughtWithTheZombiesItAdds()
 	{
 		CNewGame.Equip(3);
-		CNewGame.Top("Ambush01");
-		CSession.Do(CNewGame.Card, "wait 3");
+		Turn("Ambush01");
 
 		Act(1);
 
@@ -181,8 +188,7 @@ public class CCardPlayTests
 	public void ClearOrEmptyRoomBringsAWanderingZombieOnASix(string sCard, int nSeed, bool bZombie)
 	{
 		CNewGame.Equip(nSeed);
-		CNewGame.Top(sCard);
-		CSession.Do(CNewGame.Card, "wait 3");
+		Turn(sCard);
 
 		Act(1);
 
@@ -194,8 +200,7 @@ public class CCardPlayTests
 	public void FirstAidGivesAMediKit()
 	{
 		CNewGame.Equip(3);
-		CNewGame.Top("FirstAid01");
-		CSession.Do(CNewGame.Card, "wait 3");
+		Turn("FirstAid01");
 
 		Act(1);
 
@@ -212,8 +217,7 @@ public class CCardPlayTests
 	{
 		CNewGame.Equip(3, "Item_SubmachineGun_Name");
 		Carried("Item_LaserLance_Name").mnWeaponUses = 1;
-		CNewGame.Top("Dump01");
-		CSession.Do(CNewGame.Card, "wait 3");
+		Turn("Dump01");
 
 		Act(nButton);
 		Pick(sItem, sScreen);
@@ -229,8 +233,7 @@ public class CCardPlayTests
 	public void SecretPassageBypassesTheNextCards()
 	{
 		CNewGame.Equip(3);
-		CNewGame.Top("Secret01");
-		CSession.Do(CNewGame.Card, "wait 3");
+		Turn("Secret01");
 		Act(1);
 		int nPassage = Game.BypassRounds;
 		Assert.True(nPassage >= 3, "the passage is 2d6+1 cards long");
@@ -275,8 +278,7 @@ public class CCardPlayTests
 	public void WaitCostsTimeAndMayBringAWanderingZombie(int nSeed, bool bZombie)
 	{
 		CNewGame.Equip(nSeed, "Item_SubmachineGun_Name");
-		CNewGame.Top("Dump02");
-		CSession.Do(CNewGame.Card, "wait 3");
+		Turn("Dump02");
 		Act(2);
 		Pick("Item_SubmachineGun_Name");
 		int nTime = Game.GameTime;
@@ -324,8 +326,7 @@ public class CCardPlayTests
 		WeaponInfo pGun = Carried("Item_SubmachineGun_Name");
 		pGun.mnWeaponUses = 2;
 		pGun.mnClips = 1;
-		CNewGame.Top("Net01");
-		CSession.Do(CNewGame.Card, "wait 3");
+		Turn("Net01");
 		Act(1);
 		int nTime = Game.GameTime;
 
@@ -348,8 +349,7 @@ public class CCardPlayTests
 	{
 		CNewGame.Equip(3, bAutoExit ? new[] { "Item_Jetpack_Name" } : new string[0]);
 		Carried("Item_LaserLance_Name").mnWeaponUses = 0;
-		CNewGame.Top("Net01");
-		CSession.Do(CNewGame.Card, "wait 3");
+		Turn("Net01");
 		Act(1);
 		Game.Wounds = 5;
 		Game.GameTime = 61;
@@ -363,8 +363,7 @@ public class CCardPlayTests
 			Assert.InRange(Game.ExitRounds, 1, 11);
 			Assert.Contains("more rooms to go", sOut + CSession.Do("show"));
 			Game.ExitRounds = 0;
-			CNewGame.Top("Net01");
-			CSession.Do(CNewGame.Card, "wait 3");
+			Turn("Net01");
 			nCards = Game.mlCurrentDeck.Count + Game.mlCurrentDiscard.Count;
 			Act(1);
 			nTime = Game.GameTime = 61;
@@ -373,7 +372,7 @@ public class CCardPlayTests
 
 		Assert.Equal(EGameState.GS_ExitBuilding, Game.GameState);
 		// The time lost on the way out crosses nightfall: its music and message come with it.
-		Assert.Equal("Music_Game_03", typeof(CGame).GetField("LastMusic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+		Assert.Equal("Music_Game_03", LastMusic);
 		Assert.Contains("Night falls.", CSession.Do("show"));
 		Assert.True(Game.Wounds > 5, "leaving restores wounds");
 		Assert.True(Game.EquipmentPoints >= nPoints && Game.GameTime < nTime);
@@ -399,8 +398,7 @@ public class CCardPlayTests
 		CNewGame.Equip(3, "Item_Jetpack_Name", "Item_SubmachineGun_Name", "Item_Toolkit_Name");
 		Carried("Item_LaserLance_Name").mnWeaponUses = 0;
 		Carried("Item_Toolkit_Name").mnWeaponUses = 1;
-		CNewGame.Top("Net01");
-		CSession.Do(CNewGame.Card, "wait 3");
+		Turn("Net01");
 		Act(1, 2);
 		int nPoints = Game.EquipmentPoints;
 
@@ -485,7 +483,7 @@ public class CCardPlayTests
 
 		string sOut = CSession.Do(CNewGame.Card, "wait 1", "show");
 
-		Assert.Equal(sMusic, typeof(CGame).GetField("LastMusic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+		Assert.Equal(sMusic, LastMusic);
 		Assert.Equal(nTime == 61, sOut.Contains("Night falls."));
 		UISprite pMoon = CUIManager.GetOverlay("UIScreen").transform.FindChild("GUILayer/Anchor - TopLeft/Clock/Clock_Panel/Moon").GetComponent<UISprite>();
 		Assert.Equal(nTime <= 61, pMoon.alpha == 1f);
