@@ -94,14 +94,13 @@ public class CCardSelectScreen : CGameScreen
 	}
 
 	/// <summary>
-	/// Waits one frame before disabling Continue, so the change comes after the frame in which the
-	/// screen was enabled.
+	/// Waits one frame before setting Continue, so the change comes after the frame in which the
+	/// screen was enabled: disabled while a selection is required, else enabled.
 	/// </summary>
 	private IEnumerator SetDisabled()
 	{
 		yield return null;
-		if (mbRequiresSelect)
-			mpContinue.GetComponent<UIButton>().isEnabled = false;
+		mpContinue.GetComponent<UIButton>().isEnabled = !mbRequiresSelect;
 	}
 
 	public override void Initialise()
@@ -163,7 +162,7 @@ public class CCardSelectScreen : CGameScreen
 	}
 
 	/// <summary>
-	/// Cancel is only ever deactivated here; nothing in this class shows it again.
+	/// Cancel is shown or hidden as showCancel asks.
 	/// </summary>
 	public void SetOptions(bool showCancel, bool requireSelection, bool setCard, EGameState targetState = EGameState.GS_None)
 	{
@@ -172,10 +171,7 @@ public class CCardSelectScreen : CGameScreen
 		mbSetCombatCard = setCard;
 		meTargetState = targetState;
 		
-		if (!mbShowCancel)
-		{
-			mpCancel.SetActive(false);
-		}
+		mpCancel.SetActive(mbShowCancel);
 	}
 
 	public void SetText(string title, string info)
@@ -238,23 +234,25 @@ public class CCardSelectScreen : CGameScreen
 			switch (buttonName)
 			{
 				case "Button_Cancel":
-					// Cancel destroys every HouseCard object found in the scene and sends the game
-					// back to GS_Responce.
+					// Cancel destroys every HouseCard object except the game's own mpHouseCard and
+					// sends the game back to GS_Responce.
 					HouseCard[] pTempCard = UnityEngine.Object.FindObjectsOfType(typeof(HouseCard)) as HouseCard[];
 					foreach (HouseCard oCard in pTempCard)
 					{
-						Destroy(oCard.gameObject);
+						if (oCard != CGameManager.mpGame.mpHouseCard)
+							Destroy(oCard.gameObject);
 					}
 
 					CUIManager.SetActiveScreen("Game", 0.1f, 0.1f, false, false);
 					CGameManager.mpGame.GameState = EGameState.GS_Responce;
 					break;
 				
-				// When mbSetCombatCard is false the selection is discarded. Otherwise it becomes
-				// the current combat, and its localised name fills the encounter announcement.
+				// When mbSetCombatCard is false, or nothing is selected, the selection is discarded.
+				// Otherwise it becomes the current combat, and its localised name fills the
+				// encounter announcement.
 				case "Button_Continue":
 					//assign current combat
-					if (mbSetCombatCard)
+					if (mbSetCombatCard && mpSelectedStats != null)
 					{
 						CGameManager.SetCurrentCombat(mpSelectedStats);
 						

@@ -134,10 +134,11 @@ public class CContextOverlay : CGameScreen
 	
 	public void SetActions(EActionType eType1, EActionType eType2, EActionType eType3, EActionType eType4)
 	{
-		// Only the mnActionNum buttons shown last time are animated out.
-		for (int i = 0; i < mnActionNum; i++)
+		// Every button shown last time is animated out, including one after an empty slot.
+		for (int i = 0; i < 4; i++)
 		{
-			mpButtons[i].GetComponent<Animation>().Play("Button_" + (i + 1) + "_Out");
+			if(mlActions[i] != EActionType.AT_None)
+				mpButtons[i].GetComponent<Animation>().Play("Button_" + (i + 1) + "_Out");
 		}
 		
 		// Waits for the out clip plus 0.1s, or just 0.1s when slot 0 was empty and nothing was

@@ -389,6 +389,15 @@ public class CEquipmentScreen : CEquipmentBase
 							// ones.
 							if (mlSelectedCards.Count > 0)
 							{
+								// The replaced pick no longer counts as the gun or heavy.
+								if (mlSelectedCards[0].Code == "G")
+								{
+									mnGuns = 0;
+								}
+								else if (mlSelectedCards[0].Code == "W")
+								{
+									mnHeavies = 0;
+								}
 								EquipmentCard[] array = UnityEngine.Object.FindObjectsOfType(typeof(EquipmentCard)) as EquipmentCard[];
 								EquipmentCard[] array2 = array;
 								foreach (EquipmentCard equipmentCard in array2)
@@ -684,32 +693,30 @@ public class CEquipmentScreen : CEquipmentBase
 
 	/// <summary>
 	/// Shows the player's own picks, sorted with "S" first, then "W", then "G". Example: [S,W,X,G]
-	/// becomes [S,W,G,X], because after G is removed three items remain and G is inserted at index
-	/// 2.
+	/// becomes [S,W,G,X]: G is inserted after the special and the heavy placed before it.
 	/// </summary>
 	private void AddOwnCardData()
 	{
+		int nPlaced = 0;
 		StatsEquipmentBase statsEquipmentBase = mlSelectedCards.Find((StatsEquipmentBase e) => e.Code == "S");
 		if (statsEquipmentBase != null)
 		{
 			mlSelectedCards.Remove(statsEquipmentBase);
-			mlSelectedCards.Insert(0, statsEquipmentBase);
+			mlSelectedCards.Insert(nPlaced++, statsEquipmentBase);
 		}
 		statsEquipmentBase = mlSelectedCards.Find((StatsEquipmentBase e) => e.Code == "W");
 		if (statsEquipmentBase != null)
 		{
 			mlSelectedCards.Remove(statsEquipmentBase);
-			// The heavy goes at index 1 only when more than one item remains, so that it comes
-			// after a special; otherwise it goes at index 0.
-			mlSelectedCards.Insert((mlSelectedCards.Count > 1) ? 1 : 0, statsEquipmentBase);
+			// The heavy goes after the special, if there is one.
+			mlSelectedCards.Insert(nPlaced++, statsEquipmentBase);
 		}
 		statsEquipmentBase = mlSelectedCards.Find((StatsEquipmentBase e) => e.Code == "G");
 		if (statsEquipmentBase != null)
 		{
 			mlSelectedCards.Remove(statsEquipmentBase);
-			// The gun's index depends on how many items remain: 0 items gives index 0, 1 item
-			// gives index 1, 2 items gives index 0, and 3 or more gives index 2.
-			mlSelectedCards.Insert((mlSelectedCards.Count <= 2) ? ((mlSelectedCards.Count != 1) ? 0 : 1) : 2, statsEquipmentBase);
+			// The gun goes after the special and the heavy placed before it.
+			mlSelectedCards.Insert(nPlaced, statsEquipmentBase);
 		}
 		mlEquipmentCards.Clear();
 		foreach (StatsEquipmentBase mlSelectedCard in mlSelectedCards)
@@ -865,10 +872,10 @@ public class CEquipmentScreen : CEquipmentBase
 		{
 			string text = CLocalisationManager.GetText("EquipmentSelect_Points");
 			text = text.Replace("%pointsRemaining", (CGameManager.mpGame.EquipmentPoints - mnSelectedCost).ToString());
-			// In point mode the label shows how many items are picked in this session, which
-			// overwrites mnTotal until the next click recomputes it.
-			mnTotal = mlSelectedCards.Count;
-			text = text.Replace("%itemsRemaning", mnTotal.ToString());
+			// In point mode the label shows how many items are picked in this session; mnTotal
+			// adds the owned items to them for the 13-item limit.
+			mnTotal = CGameManager.mpGame.Equipment.Count + mlSelectedCards.Count;
+			text = text.Replace("%itemsRemaning", mlSelectedCards.Count.ToString());
 			mpTextPoints.text = text;
 		}
 		else

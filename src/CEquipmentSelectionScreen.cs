@@ -245,7 +245,10 @@ public class CEquipmentSelectionScreen : CEquipmentBase
 
         cs.Initialse();
         cs.SetCardData(info);
-        cs.SetGlowState(false);
+        // The selected item keeps its highlight, as in CreateCard.
+        cs.SetGlowState(cs.mpStatsCard == mpSelectedStats);
+        if (cs.mpStatsCard == mpSelectedStats)
+            mpSelected = cs;
     }
 
     public void CardSelect(List<WeaponInfo> equipment)
@@ -407,14 +410,13 @@ public class CEquipmentSelectionScreen : CEquipmentBase
                         CUIManager.SetActiveScreen("Game", 0.1f, 0.1f, false, false);
                     }
                     break;
-                // Assumes a card is selected; mpSelectedStats is null if Continue is pressed
-                // without a selection.
+                // Without a selection no item is set and the screen leaves for the game.
                 case "Button_Continue":
                     {
                         ReleaseCardData();
                         // Choosing the CATS item re-enters this screen listing only CATS-capable
                         // equipment, with a selection required, rather than leaving it.
-                        if (mpSelectedStats.mpEquipment.Name == "Item_CATS_Name")
+                        if (mpSelectedStats != null && mpSelectedStats.mpEquipment.Name == "Item_CATS_Name")
                         {
                             List<WeaponInfo> equipmentCATS = CGameManager.mpGame.Equipment.FindAll(delegate(WeaponInfo e) { return (e.mpEquipment.CATS); });
                             CardSelect(equipmentCATS);                            
@@ -428,7 +430,7 @@ public class CEquipmentSelectionScreen : CEquipmentBase
                             CGameManager.SetCurrentEquipment(mpSelectedStats);
                             // For the remote camera the screen is not switched here, so the UI
                             // stays on this screen.
-                            if (mpSelectedStats.mpEquipment.Name != "Item_RemoteCamera_Name")
+                            if (mpSelectedStats == null || mpSelectedStats.mpEquipment.Name != "Item_RemoteCamera_Name")
                             {
                                 CUIManager.SetActiveScreen("Game", 0.1f, 0.1f, false, false);
                             }

@@ -9,7 +9,7 @@ public class CGTNScreen : CGameScreen
 	public float mfLockedDuration;
 	private float mfDeltaCounter;
     public bool mbAllowSkip = true;
-    public float mfDisplayDuration = 3f;
+    public float mfDisplayDuration = 6f;
 	
     public override void Initialise()
     {
@@ -36,8 +36,7 @@ public class CGTNScreen : CGameScreen
 	
 	IEnumerator TriggerGTNScreen()
 	{
-		// Fixed six-second wait; mfDisplayDuration is not used here.
-		yield return new WaitForSeconds(6f);
+		yield return new WaitForSeconds(mfDisplayDuration);
         CUIManager.SetActiveScreen("MainMenu", 0.5f, 1f, false, false);
     }
 }

@@ -4450,9 +4450,9 @@ public class CGame
             mpKnifeThrown = null;
         }
 
-        // Destroy combat card and move on
+        // Destroy combat card and move on: DestroyCombatCard ends the card, or goes on to an
+        // enemy still in combat or a wandering one.
         DestroyCombatCard();
-        GameState = EGameState.GS_EndCard;
     }
     private void EscapeLose()
     {
@@ -4496,8 +4496,8 @@ public class CGame
         }
 
         // Ends back at the response, unless a hit effect has entered another state (an item to
-        // lose). This write comes after any tutorial write above.
-        if (bHasDelt == false)
+        // lose) or a tutorial above waits for its confirm, which then returns to the response.
+        if (bHasDelt == false && GameState != EGameState.GS_TutorialConfirm)
         {
             GameState = EGameState.GS_Responce;
         }

@@ -202,7 +202,8 @@ public static class CGameManager
             if (diceSplit.Length > 1)
             {
                 valueChange = diceSplit[1];
-                numDice = int.Parse(diceSplit[0]);
+                if (diceSplit[0] != string.Empty)
+                    numDice = int.Parse(diceSplit[0]);
             }
 
             valueSplit = valueChange.Split('+');

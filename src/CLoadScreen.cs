@@ -100,10 +100,8 @@ public class CLoadScreen : CGameScreen
                 {
                     CGameManager.SaveGame(mnCurrentSlot);
                     mpSlots[mnCurrentSlot - 1].text = "Save Slot " + mnCurrentSlot.ToString();
+                    PlayerPrefs.SetInt("LastSave", mnCurrentSlot);
                 }
-                // This is recorded before the overwrite is confirmed, so it changes even if the
-                // player cancels.
-                PlayerPrefs.SetInt("LastSave", mnCurrentSlot);
             }
 
         }
@@ -147,10 +145,11 @@ public class CLoadScreen : CGameScreen
 
     /// <summary>
     /// Callback from the confirm overlay. It uses the slot that was clicked before the overlay
-    /// opened.
+    /// opened, and records it as the last save only now that the overwrite is confirmed.
     /// </summary>
     public void OverwriteSlot()
     {
         CGameManager.SaveGame(mnCurrentSlot);
+        PlayerPrefs.SetInt("LastSave", mnCurrentSlot);
     }
 }

@@ -24,9 +24,8 @@ public class CMessageBoxOverlay : CGameScreen
     /// </summary>
     public void SetText(string generalText, string modText = "", string roundText = "")
     {
-        // generalText is written to the modifier label and modText to the general label.
-        mpModifier.text = generalText;
-        mpGeneral.text = modText;
+        mpGeneral.text = generalText;
+        mpModifier.text = modText;
         mpRound.text = roundText;
         mpInnerGlow.animation.Play();
     }

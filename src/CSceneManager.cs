@@ -13,6 +13,8 @@ public static class CSceneManager
             mMenuScene = "Menu_Mobile";
         else
             mMenuScene = "Menu_Standard";
+#else
+        mMenuScene = "Menu_Standard";
 #endif
         if (Screen.width <= 800 && Screen.height <= 480)
             mComicScene = "MotionComic Low Performance";
@@ -30,6 +32,8 @@ public static class CSceneManager
             Debug.Log("Screen Size = " + Screen.width / Screen.dpi);
 			mGameScene = "Game_Standard";
         }
+#else
+        mGameScene = "Game_Standard";
 #endif
         
         Debug.Log(mMenuScene);

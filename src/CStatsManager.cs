@@ -146,9 +146,9 @@ public static class CStatsManager
 		// parts or a bad number throws.
 		string[] colors = colorText.Split(',');
 		
-		float r = float.Parse(colors[0]);
-		float g = float.Parse(colors[1]);
-		float b = float.Parse(colors[2]);
+		float r = float.Parse(colors[0], System.Globalization.CultureInfo.InvariantCulture);
+		float g = float.Parse(colors[1], System.Globalization.CultureInfo.InvariantCulture);
+		float b = float.Parse(colors[2], System.Globalization.CultureInfo.InvariantCulture);
 		
 		return new Color(r, g, b, 1);
 	}

@@ -88,8 +88,8 @@ public class DiceRoller : MonoBehaviour
 			else
 			{
 				dice.gameObject.SampleAnimation(animationDice.clip, 0);
-				CGameManager.DiceRolled.Clear();
 			}
 		}
+		CGameManager.DiceRolled.Clear();
 	}
 }

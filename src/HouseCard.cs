@@ -258,12 +258,12 @@ public class HouseCard : SelectionCard
 			return;
 		}
 
-		// Assumes the prefab's first child has a UITexture and unloads it. The instance itself is
-		// destroyed in SetPrefab.
+		// Assumes the prefab's first child has a UITexture and unloads its texture. The instance
+		// itself is destroyed in SetPrefab.
 		Transform texture = mpCardPrefab.transform.GetChild(0);
 		if(texture != null)
 		{
-			Resources.UnloadAsset(texture.GetComponent<UITexture>());
+			Resources.UnloadAsset(texture.GetComponent<UITexture>().mainTexture);
 		}
 	}
 

@@ -49,12 +49,13 @@ public class SelectionCard : MonoBehaviour
 		if(mbScaling)
 		{
 			// Steps 30 × deltaTime of the world-space gap only while the target lies left of the
-			// card on x. Once the card reaches or passes it, or if the target starts to the right,
-			// the card snaps there and scaling stops.
+			// card on x and the step still moves it. Once the card reaches or passes it, the step
+			// rounds to nothing, or if the target starts to the right, the card snaps there and
+			// scaling stops.
 			Vector3 vVel = (mScalePosition - transform.position) * Time.deltaTime * 30f;
 			Debug.Log("mScale Pos = " + mScalePosition);
 			Debug.Log("transform pos = " + transform.position);
-			if(mScalePosition.x < transform.position.x)
+			if(mScalePosition.x < transform.position.x && transform.position.x + vVel.x < transform.position.x)
 			{
 				transform.position += vVel;
 			}

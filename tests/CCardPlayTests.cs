@@ -36,8 +36,8 @@ public class CCardPlayTests
 		return sOut;
 	}
 
-	/// <summary>Clicks the shown card of that item on a selection screen, then Continue.</summary>
-	static string Pick(string sItem, string sScreen = "EquipmentSelection")
+	/// <summary>Clicks the shown card of that item on a selection screen, then Continue unless told not to.</summary>
+	static string Pick(string sItem, string sScreen = "EquipmentSelection", bool bContinue = true)
 	{
 		List<Object> lShown = new List<Object>(Object.FindObjectsOfType(typeof(EquipmentCard)));
 		int nIndex = 0;
@@ -50,8 +50,8 @@ public class CCardPlayTests
 			EquipmentCard pShown = pCard.gameObject.GetComponent<EquipmentCard>();
 			if (lShown.Contains(pShown) && pShown.mpStatsCard.mpEquipment.Name == sItem)
 			{
-				return CSession.Do("click \"" + sScreen + "/Card_Equip_Parent(Clone)[" + nIndex + "]\"",
-					"click \"" + sScreen + "/EquipmentCards/Anchor - BottomRight/Button_Continue\"", "wait 3");
+				string sCard = CSession.Do("click \"" + sScreen + "/Card_Equip_Parent(Clone)[" + nIndex + "]\"");
+				return bContinue ? sCard + CSession.Do("click \"" + sScreen + "/EquipmentCards/Anchor - BottomRight/Button_Continue\"", "wait 3") : sCard;
 			}
 			nIndex++;
 		}
@@ -388,6 +388,29 @@ public class CCardPlayTests
 		Assert.Equal(EGameState.GS_PreAction, Game.GameState);
 		Assert.NotNull(Carried("Item_Machete_Name"));
 		Assert.Equal(nPoints - 2, Game.EquipmentPoints);
+	}
+
+	// The shop's limit of 13 items counts the carried ones with the picks: with 12 carried, the
+	// second pick is refused.
+	[Fact]
+	public void ShopTakesPicksOnlyUpToThirteenItemsCarried()
+	{
+		CNewGame.Equip(3, "Item_Jetpack_Name");
+		while (Game.Equipment.Count < 12)
+		{
+			Game.Equipment.Add(new WeaponInfo(CStatsManager.GetEquipmentByName("Item_Flare_Name")));
+		}
+		Carried("Item_LaserLance_Name").mnWeaponUses = 0;
+		Turn("Net01");
+		Act(1, 2, 1);
+		Game.EquipmentPoints = 20;
+		Pick("Item_Machete_Name", "Equipment", false);
+		Pick("Item_Chainsaw_Name", "Equipment");
+		Act(2);
+
+		Assert.NotNull(Carried("Item_Machete_Name"));
+		Assert.Null(Carried("Item_Chainsaw_Name"));
+		Assert.Equal(13, Game.Equipment.Count);
 	}
 
 	[Theory]

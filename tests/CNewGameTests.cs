@@ -96,7 +96,7 @@ public class CNewGameTests
 	{
 		string sShown = CNewGame.ToCharacterCreation(EGameDifficulty.GD_Easy) + CSession.Do("show");
 		Assert.Contains("overlays: UIScreen, MessageBox", sShown);
-		Assert.Contains("Text_Modifier: " + CLocalisationManager.GetText("CharCreation_Start"), sShown);
+		Assert.Contains("Text_General: " + CLocalisationManager.GetText("CharCreation_Start"), sShown);
 		Assert.Contains("Button_1/Text_Button: " + CLocalisationManager.GetText("PlayerAction_Confirm"), sShown);
 
 		CGame pGame = CGameManager.mpGame;
@@ -151,7 +151,7 @@ public class CNewGameTests
 		ESkillType eSkill = (ESkillType)(nRoll - 1);
 		Assert.Equal(eSkill, pGame.mpPlayer.meSkill);
 		Assert.InRange((int)pField.GetValue(pGame.mpPlayer) - nBefore, 1, nMaxGain);
-		Assert.Contains("Text_Modifier: " + CLocalisationManager.GetText("CharCreation_" + eSkill), sShown);
+		Assert.Contains("Text_General: " + CLocalisationManager.GetText("CharCreation_" + eSkill), sShown);
 	}
 
 	[Fact]
@@ -165,11 +165,16 @@ public class CNewGameTests
 
 		CGame pGame = CGameManager.mpGame;
 		int nPoints = pGame.EquipmentPoints;
+		// The centre node stands left of the cards, where the held card slides and stops.
+		CSession.Do("set Equipment/EquipmentCards/Anchor - Center/Card_Nodes/Node_Card_Center Transform localPosition -7.1,0.2,0");
 		CSession.Do(Category + "Button_Gun");
 		EquipmentCard pGun = Cards()[0];
 		string sGun = pGun.mpStatsCard.mpEquipment.Name;
 		Assert.True(Sounds("SFX_Select", Click(pGun) + " 1.5"));
 		Assert.True(pGun.bScaled, "held over a second, the card is enlarged");
+		CSession.Do("wait 2");
+		Assert.False(pGun.mbScaling, "the enlarged card stops at the centre");
+		Assert.Equal(-7.1f, pGun.transform.position.x);
 		// On Easy the cards are face up already: there is nothing to reveal.
 		CSession.Do("click Equipment/EquipmentCards/Anchor - Bottom/Button_BuyReveal");
 		Assert.DoesNotContain("Confirm", CUIManager.ActiveOverlays);
@@ -275,7 +280,7 @@ public class CNewGameTests
 		for (int i = 1; bReplay && i <= 6; i++)
 		{
 			string sShown = CSession.Do("show");
-			Assert.Contains("Text_Modifier: " + CLocalisationManager.GetText("Tutorial_NewGame" + i + "Message"), sShown);
+			Assert.Contains("Text_General: " + CLocalisationManager.GetText("Tutorial_NewGame" + i + "Message"), sShown);
 			Assert.Contains("Button_1/Text_Button: " + CLocalisationManager.GetText("PlayerAction_Accept"), sShown);
 			Assert.True(Active<UISprite>(pBoxes.FindChild("TutorialBoxOverlay0" + i).gameObject), "box " + i);
 			CSession.Do(CNewGame.Hud(1), "wait 0.2");
@@ -295,7 +300,7 @@ public class CNewGameTests
 		CGame pGame = CGameManager.mpGame;
 		Assert.Equal(EGameState.GS_PreAction, pGame.meGameState);
 		Assert.Same(pGame.mlCurrentDeck[0], pGame.mpHouseCard.mpStatsCard);
-		Assert.Contains(new[] { 1, 2, 3, 4 }, n => sShown.Contains("Text_Modifier: " + CLocalisationManager.GetText("Announcement_DefaultText" + n)
+		Assert.Contains(new[] { 1, 2, 3, 4 }, n => sShown.Contains("Text_General: " + CLocalisationManager.GetText("Announcement_DefaultText" + n)
 			.Replace("%deckNumber", "One").Replace("%cardCurrent", "1").Replace("%cardTotal", pGame.mlCurrentDeck.Count.ToString())));
 		Assert.Contains("Clock/Text_Time: 60:00", sShown);
 		Assert.DoesNotContain("disabled UIScreen/GUILayer/Anchor - TopRight/Button_Equipment", sShown);

@@ -120,16 +120,20 @@ public class CSaveTests
 		Assert.Contains("slot1_SavedData\t1", Prefs());
 		Assert.Contains("slot1_CurrentCard\t" + CGameManager.mpGame.mpCurrentCard.Identifier, Prefs());
 
-		// A card put on the discard pile shows whether the used slot was written again.
+		// A card put on the discard pile shows whether the used slot was written again. Slot 2,
+		// saved last, stays the one Continue loads until slot 1 is overwritten.
+		CSession.Do(Slot(2));
 		CGameManager.mHouseDeckDiscard1.Add(CGameManager.mHouseDeck1[1]);
 		sOut = CSession.Do(Slot(1), "show", Confirm("No"));
 		Assert.Contains("Text_Overwrite: " + Text("Save_Warning"), sOut);
 		Assert.Contains("Text_Yes: " + Text("Save_Yes"), sOut);
 		Assert.Contains("Text_No: " + Text("Save_No"), sOut);
 		Assert.Contains("slot1_DiscardNum1\t0", Prefs());
+		Assert.Equal(2, PlayerPrefs.GetInt("LastSave", -1));
 		CSession.Do(Slot(1), Confirm("Yes"));
 		Assert.Contains("slot1_DiscardNum1\t1", Prefs());
 		Assert.Contains("LatestSave\t1", Prefs());
+		Assert.Equal(1, PlayerPrefs.GetInt("LastSave", -1));
 	}
 
 	[Fact]
