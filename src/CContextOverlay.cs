@@ -150,8 +150,8 @@ public class CContextOverlay : CGameScreen
 		mlActions[2] = eType3;
 		mlActions[3] = eType4;
 		
-		// Counts the actions before the first AT_None, e.g. (A, B, None, C) gives 2, so C is never
-		// shown.
+		// Counts the actions before the first AT_None, e.g. (A, B, None, C) gives 2; ResetAllButtons
+		// resets only those.
 		mnActionNum = -1;
 		
 		for (int i = 0; i < 4; i++)
