@@ -20,11 +20,11 @@ public class CCreditsScreen : CGameScreen
 		
 		// Each block joins keys "<prefix>_2" onward; "<prefix>_1" is used as that block's title
 		// below.
-		SetText2("Credits_Ixrevio", "Ixrevio_Credits");
-	    SetText1("Credits_OriginalGame", "OriginalGame_Credits");
+		SetTextIxrevio("Credits_Ixrevio", "Ixrevio_Credits");
+	    SetTextOriginalGame("Credits_OriginalGame", "OriginalGame_Credits");
 		SetTextShort("Credits_GW", "GW_Credits");
 
-	    // Labels 1-3 get the CYDAREL, Ixrevio and OriginalGame blocks in that order, matching
+	    // Labels 1-3 get the GW, Ixrevio and OriginalGame blocks in that order, matching
 	    // the titles.
 	    pContentsTransform.FindChild("Text_Credits_1").gameObject.GetComponent<UILabel>().text = GW_Credits;
 		pContentsTransform.FindChild("Text_Credits_2").gameObject.GetComponent<UILabel>().text = Ixrevio_Credits;
@@ -47,7 +47,7 @@ public class CCreditsScreen : CGameScreen
 	/// Joins keys "&lt;prefix&gt;_2" to "&lt;prefix&gt;_14", 13 lines, each followed by " \n "; the
 	/// textSet argument is overwritten on the first pass.
 	/// </summary>
-	void SetText1(string textParent, string textSet)
+	void SetTextOriginalGame(string textParent, string textSet)
 	{
 	    for(var i=2; i < 15; i++){
 			if(i == 2){
@@ -60,7 +60,7 @@ public class CCreditsScreen : CGameScreen
 	    
 	    OriginalGame_Credits = textSet;
 	}        
-	void SetText2(string textParent, string textSet)
+	void SetTextIxrevio(string textParent, string textSet)
 	{
 	    for(var i=2; i < 15; i++){
 			if(i == 2){
@@ -74,7 +74,7 @@ public class CCreditsScreen : CGameScreen
 	    Ixrevio_Credits = textSet;
 	}        
 	/// <summary>
-	/// Same joining as SetText1 but only keys _2 to _5, four lines.
+	/// Same joining as SetTextOriginalGame but only keys _2 to _5, four lines.
 	/// </summary>
 	void SetTextShort(string textParent, string textSet)
 	{

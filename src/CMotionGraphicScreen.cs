@@ -13,7 +13,7 @@ public class CMotionGraphicScreen : CGameScreen
     /// Starts at 1 because scene 01 plays first; ChangeScene increments it before building the next
     /// name.
     /// </summary>
-    private int mpNextScene = 1;
+    private int mnNextScene = 1;
     private String mpCurrentScene;
     private GameObject mpNextButton;
     private GameObject mpSkipButton;
@@ -46,7 +46,7 @@ public class CMotionGraphicScreen : CGameScreen
         mpMotionComic = GameObject.Find("Camera").transform.FindChild("Motion Graphic");
         mpNextButton = transform.FindChild("ScreenLayer").FindChild("Anchor - BottomRight").FindChild("Button_NextScene").gameObject;
         mpSkipButton = transform.FindChild("ScreenLayer").FindChild("Anchor - BottomLeft").FindChild("Button_SkipComic").gameObject;
-        // Each enable resets the tracked name to the first scene, but mpNextScene keeps its value.
+        // Each enable resets the tracked name to the first scene, but mnNextScene keeps its value.
         mpCurrentScene = "Scene 01";
         mpSoundManager = GameObject.Find("SoundManager").transform;
     }
@@ -110,14 +110,14 @@ public class CMotionGraphicScreen : CGameScreen
         // Guards against a press landing while the scene is still animating.
         if (!mpMotionComic.animation.IsPlaying(mpCurrentScene))
         {
-            mpNextScene++;
+            mnNextScene++;
             // Names are built as "Scene 0" plus the number, so they are only correct for
             // single-digit scene numbers; for example 2 gives "Scene 02".
-            mpMotionComic.animation.Play("Scene 0" + mpNextScene);
+            mpMotionComic.animation.Play("Scene 0" + mnNextScene);
             // The sound manager holds audio animations with the same names as the comic scenes,
             // which keeps sound in step with the pictures.
-            mpSoundManager.animation.Play("Scene 0" + mpNextScene);
-             mpCurrentScene = ("Scene 0" + mpNextScene);
+            mpSoundManager.animation.Play("Scene 0" + mnNextScene);
+             mpCurrentScene = ("Scene 0" + mnNextScene);
         }
         else
         {

@@ -12,29 +12,29 @@ public static class CSoundManager
 	private static Dictionary<string, GameObject> mSFX = null;
 	private static Dictionary<string, GameObject> mMusic;
 	
-	private static float mnSFXVolume;
+	private static float mfSFXVolume;
 	public static float SFXVolume
 	{
-		get { return mnSFXVolume; }
+		get { return mfSFXVolume; }
 		set 
 		{
-			mnSFXVolume = value;
+			mfSFXVolume = value;
         
 			// Setting the property pushes the clamped volume to every SFX source and every NGUI
 			// button sound.
-			SetVolumeSFXAll(mnSFXVolume);
+			SetVolumeSFXAll(mfSFXVolume);
 		}
 	}
     
-	private static float mnMusicVolume;
+	private static float mfMusicVolume;
 	public static float MusicVolume
 	{
-		get { return mnMusicVolume; }
+		get { return mfMusicVolume; }
 		set
 		{
-			mnMusicVolume = value;
+			mfMusicVolume = value;
         
-			SetVolumeMusicAll(mnMusicVolume);
+			SetVolumeMusicAll(mfMusicVolume);
 		}
 	}
     
