@@ -23,10 +23,10 @@ public static class CAchievementManager
     public static void Initialise<T>() where T: AchievementInfo, new()
     {
         mpAchievements = new List<AchievementInfo>();
-        foreach (Achievement jObj in CStatsManager.Achievements)
+        foreach (Achievement jAchievement in CStatsManager.Achievements)
         {
             T info = new T();
-            info.Initialise(jObj);
+            info.Initialise(jAchievement);
             mpAchievements.Add(info);
         }
         LoadAchievements();

@@ -38,14 +38,14 @@ public class CAchievementScreen : CGameScreen
 			// Row spacing is the local y gap between the two locator objects. With locator 1 at y
 			// 100 and locator 2 at y 40 the spacing is -60, so row 2 sits at y -120 under locator
 			// 1.
-			float SpacingY = mpLocator2.transform.localPosition.y - mpLocator1.transform.localPosition.y;
+			float fSpacingY = mpLocator2.transform.localPosition.y - mpLocator1.transform.localPosition.y;
 
 			if (pNewAchievement != null)
 			{
-				AchievementInfo mpAchievementInfo = CAchievementManager.GetAchievement(i);
+				AchievementInfo pAchievementInfo = CAchievementManager.GetAchievement(i);
 				
 				Vector3 pNewPosition = Vector3.zero;
-				pNewPosition.y += i * SpacingY;
+				pNewPosition.y += i * fSpacingY;
 				
 				// The row is parented first and then given its local position and scale, so it
 				// uses locator 1's space at unit scale.
@@ -54,21 +54,21 @@ public class CAchievementScreen : CGameScreen
 				pNewAchievement.transform.localScale = Vector3.one;
 
 
-				pNewAchievement.transform.FindChild("Text_Achievement_Title").GetComponent<UILabel>().text = CLocalisationManager.GetText(mpAchievementInfo.mpAchievement.Name, CLocalisationManager.ETextType.EAllText);
+				pNewAchievement.transform.FindChild("Text_Achievement_Title").GetComponent<UILabel>().text = CLocalisationManager.GetText(pAchievementInfo.mpAchievement.Name, CLocalisationManager.ETextType.EAllText);
 
-				string text = CLocalisationManager.GetText(mpAchievementInfo.mpAchievement.Description, CLocalisationManager.ETextType.EAllText);
-				pNewAchievement.transform.FindChild("Text_Achievement_Description").GetComponent<UILabel>().text = text;
+				string sDescription = CLocalisationManager.GetText(pAchievementInfo.mpAchievement.Description, CLocalisationManager.ETextType.EAllText);
+				pNewAchievement.transform.FindChild("Text_Achievement_Description").GetComponent<UILabel>().text = sDescription;
 
 				UISprite img = pNewAchievement.transform.FindChild("Image_Achievement").GetComponent<UISprite>();
 				// Completed achievements show ImageComplete and the others show Image.
 				// MarkAsChanged makes NGUI redraw the sprite with the new name.
-				if (mpAchievementInfo.IsCompleted)
+				if (pAchievementInfo.IsCompleted)
 				{
-					img.spriteName = mpAchievementInfo.mpAchievement.ImageComplete;
+					img.spriteName = pAchievementInfo.mpAchievement.ImageComplete;
 				}
 				else
 				{
-					img.spriteName = mpAchievementInfo.mpAchievement.Image;
+					img.spriteName = pAchievementInfo.mpAchievement.Image;
 				}
 
 				img.MarkAsChanged();

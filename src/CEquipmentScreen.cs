@@ -124,16 +124,16 @@ public class CEquipmentScreen : CEquipmentBase
 	public override void Initialise()
 	{
 		base.Initialise();
-		Transform transform = base.transform.FindChild("EquipmentCards").FindChild("Anchor - Center");
-		mpTextPoints = transform.FindChild("Text_EquipmentSelect_Points").GetComponent<UILabel>();
-		mpTextInfo = transform.FindChild("Text_EquipmentSelect_PointsInformation").GetComponent<UILabel>();
+		Transform pParent = base.transform.FindChild("EquipmentCards").FindChild("Anchor - Center");
+		mpTextPoints = pParent.FindChild("Text_EquipmentSelect_Points").GetComponent<UILabel>();
+		mpTextInfo = pParent.FindChild("Text_EquipmentSelect_PointsInformation").GetComponent<UILabel>();
 		mpRadioButtons = new GameObject[7];
-		mpRadioButtons[0] = transform.FindChild("Button_Clothing").gameObject;
-		mpRadioButtons[1] = transform.FindChild("Button_Device").gameObject;
-		mpRadioButtons[2] = transform.FindChild("Button_Gun").gameObject;
-		mpRadioButtons[3] = transform.FindChild("Button_HTH").gameObject;
-		mpRadioButtons[4] = transform.FindChild("Button_Heavy").gameObject;
-		mpRadioButtons[5] = transform.FindChild("Button_Special").gameObject;
+		mpRadioButtons[0] = pParent.FindChild("Button_Clothing").gameObject;
+		mpRadioButtons[1] = pParent.FindChild("Button_Device").gameObject;
+		mpRadioButtons[2] = pParent.FindChild("Button_Gun").gameObject;
+		mpRadioButtons[3] = pParent.FindChild("Button_HTH").gameObject;
+		mpRadioButtons[4] = pParent.FindChild("Button_Heavy").gameObject;
+		mpRadioButtons[5] = pParent.FindChild("Button_Special").gameObject;
 		if (mCardLetter == null)
 		{
 			mCardLetter = new Dictionary<int, string>();
@@ -145,25 +145,25 @@ public class CEquipmentScreen : CEquipmentBase
 		mlSelectedCards = new List<StatsEquipmentBase>();
 		mlEquipmentCards = new List<StatsEquipmentBase>();
 		mnSelectedCost = 0;
-		transform = transform.FindChild("Card_Nodes");
+		pParent = pParent.FindChild("Card_Nodes");
 		mpNodes = new Transform[mnNodeNumber];
 		for (int i = 0; i < mpNodes.Length; i++)
 		{
-			mpNodes[i] = transform.FindChild("Node_Card_0" + (i + 1));
+			mpNodes[i] = pParent.FindChild("Node_Card_0" + (i + 1));
 		}
-		mpCenterNode = transform.FindChild("Node_Card_Center");
+		mpCenterNode = pParent.FindChild("Node_Card_Center");
 		mnIndex = 0;
 		// Two visible card slots: the first and last nodes are used only for cards entering and
 		// leaving.
 		mpCards = new GameObject[mpNodes.Length - 2];
-		transform = base.transform.FindChild("EquipmentCards");
-		mpLeftArrow = transform.FindChild("Anchor - Left").FindChild("Button_ArrowLeft").gameObject;
-		mpRightArrow = transform.FindChild("Anchor - Right").FindChild("Button_ArrowRight").gameObject;
-		mpCancel = transform.FindChild("Anchor - BottomLeft").FindChild("Button_Cancel").gameObject;
-		mpContinue = transform.FindChild("Anchor - BottomRight").FindChild("Button_Continue").gameObject;
-		transform = base.transform.FindChild("EquipmentCards").FindChild("Anchor - Bottom");
-		mpRadioButtons[6] = transform.FindChild("Button_Select").gameObject;
-		mpReveal = transform.FindChild("Button_BuyReveal").gameObject;
+		pParent = base.transform.FindChild("EquipmentCards");
+		mpLeftArrow = pParent.FindChild("Anchor - Left").FindChild("Button_ArrowLeft").gameObject;
+		mpRightArrow = pParent.FindChild("Anchor - Right").FindChild("Button_ArrowRight").gameObject;
+		mpCancel = pParent.FindChild("Anchor - BottomLeft").FindChild("Button_Cancel").gameObject;
+		mpContinue = pParent.FindChild("Anchor - BottomRight").FindChild("Button_Continue").gameObject;
+		pParent = base.transform.FindChild("EquipmentCards").FindChild("Anchor - Bottom");
+		mpRadioButtons[6] = pParent.FindChild("Button_Select").gameObject;
+		mpReveal = pParent.FindChild("Button_BuyReveal").gameObject;
 		mlAllowedCodes = new List<string>();
 		mnEquipmentCurrent = 0;
 		mnGuns = 0;
@@ -250,43 +250,43 @@ public class CEquipmentScreen : CEquipmentBase
 	private void CreateCard(int index, int card, int node, int newNode = -1, bool destroy = false, bool addSlot = false, bool faceUp = true)
 	{
 		WeaponInfo pStats = new WeaponInfo(mlEquipmentCards[index]);
-		GameObject gameObject = RecycleCard();
-		mpCurrentCards.Add(gameObject);
+		GameObject pCard = RecycleCard();
+		mpCurrentCards.Add(pCard);
 		// The Front and Back children are switched on in opposite ways depending on CardsRevealed,
 		// and the card is then rotated 180 degrees when faceUp, so the face shown comes from both
 		// settings together.
 		if (CGameManager.mpGame.CardsRevealed)
 		{
-			gameObject.transform.FindChild("Card_Equip").FindChild("Front").gameObject.SetActive(false);
-			gameObject.transform.FindChild("Card_Equip").FindChild("Back").gameObject.SetActive(true);
+			pCard.transform.FindChild("Card_Equip").FindChild("Front").gameObject.SetActive(false);
+			pCard.transform.FindChild("Card_Equip").FindChild("Back").gameObject.SetActive(true);
 		}
 		else
 		{
-			gameObject.transform.FindChild("Card_Equip").FindChild("Front").gameObject.SetActive(true);
-			gameObject.transform.FindChild("Card_Equip").FindChild("Back").gameObject.SetActive(false);
+			pCard.transform.FindChild("Card_Equip").FindChild("Front").gameObject.SetActive(true);
+			pCard.transform.FindChild("Card_Equip").FindChild("Back").gameObject.SetActive(false);
 		}
-		EquipmentCard component = gameObject.GetComponent<EquipmentCard>();
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localPosition = mpNodes[node].localPosition;
-		gameObject.transform.localRotation = Quaternion.Euler(0f, faceUp ? 180 : 0, 0f);
+		EquipmentCard pEquipmentCard = pCard.GetComponent<EquipmentCard>();
+		pCard.transform.parent = base.transform;
+		pCard.transform.localPosition = mpNodes[node].localPosition;
+		pCard.transform.localRotation = Quaternion.Euler(0f, faceUp ? 180 : 0, 0f);
 		if (newNode >= 0 && newNode < mpNodes.Length)
 		{
-			component.StartMove(mpNodes[newNode].localPosition, destroy, null);
+			pEquipmentCard.StartMove(mpNodes[newNode].localPosition, destroy, null);
 		}
-		component.Initialse();
-		component.SetCardData(pStats, true);
+		pEquipmentCard.Initialse();
+		pEquipmentCard.SetCardData(pStats, true);
 		// The glow must match the selection list, because a card recreated by scrolling or a
 		// category change has to show as selected again when its equipment is already in
 		// mlSelectedCards.
-		if (mlSelectedCards.Find((StatsEquipmentBase c) => c == component.mpStatsCard.mpEquipment) == null)
+		if (mlSelectedCards.Find((StatsEquipmentBase c) => c == pEquipmentCard.mpStatsCard.mpEquipment) == null)
 		{
-			component.SetGlowState(false);
+			pEquipmentCard.SetGlowState(false);
 		}
 		else
 		{
-			component.SetGlowState(true);
+			pEquipmentCard.SetGlowState(true);
 		}
-		mpCards[card] = gameObject;
+		mpCards[card] = pCard;
 	}
 
 	/// <summary>
@@ -296,21 +296,21 @@ public class CEquipmentScreen : CEquipmentBase
 	private void CreateSingleCard(bool faceUp = true)
 	{
 		WeaponInfo pStats = new WeaponInfo(mlEquipmentCards[0]);
-		GameObject gameObject = RecycleCard();
-		mpCurrentCards.Add(gameObject);
-		EquipmentCard component = gameObject.GetComponent<EquipmentCard>();
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localPosition = mpCenterNode.localPosition;
-		gameObject.transform.localRotation = Quaternion.Euler(0f, faceUp ? 180 : 0, 0f);
-		component.Initialse();
-		component.SetCardData(pStats, true);
-		if (mlSelectedCards.Find((StatsEquipmentBase c) => c == component.mpStatsCard.mpEquipment) == null)
+		GameObject pCard = RecycleCard();
+		mpCurrentCards.Add(pCard);
+		EquipmentCard pEquipmentCard = pCard.GetComponent<EquipmentCard>();
+		pCard.transform.parent = base.transform;
+		pCard.transform.localPosition = mpCenterNode.localPosition;
+		pCard.transform.localRotation = Quaternion.Euler(0f, faceUp ? 180 : 0, 0f);
+		pEquipmentCard.Initialse();
+		pEquipmentCard.SetCardData(pStats, true);
+		if (mlSelectedCards.Find((StatsEquipmentBase c) => c == pEquipmentCard.mpStatsCard.mpEquipment) == null)
 		{
-			component.SetGlowState(false);
+			pEquipmentCard.SetGlowState(false);
 		}
 		else
 		{
-			component.SetGlowState(true);
+			pEquipmentCard.SetGlowState(true);
 		}
 	}
 
@@ -398,9 +398,8 @@ public class CEquipmentScreen : CEquipmentBase
 								{
 									mnHeavies = 0;
 								}
-								EquipmentCard[] array = UnityEngine.Object.FindObjectsOfType(typeof(EquipmentCard)) as EquipmentCard[];
-								EquipmentCard[] array2 = array;
-								foreach (EquipmentCard equipmentCard in array2)
+								EquipmentCard[] pAllCards = UnityEngine.Object.FindObjectsOfType(typeof(EquipmentCard)) as EquipmentCard[];
+								foreach (EquipmentCard equipmentCard in pAllCards)
 								{
 									equipmentCard.SetGlowState(false);
 								}
@@ -469,11 +468,11 @@ public class CEquipmentScreen : CEquipmentBase
 		}
 		if (Input.GetMouseButton(0))
 		{
-			Ray ray2 = CUIManager.mpCamera.ScreenPointToRay(Input.mousePosition);
-			RaycastHit hitInfo2;
-			if (Physics.Raycast(ray2, out hitInfo2, float.PositiveInfinity))
+			Ray ray = CUIManager.mpCamera.ScreenPointToRay(Input.mousePosition);
+			RaycastHit hitInfo;
+			if (Physics.Raycast(ray, out hitInfo, float.PositiveInfinity))
 			{
-				pSelected = hitInfo2.collider.gameObject.GetComponent<EquipmentCard>();
+				pSelected = hitInfo.collider.gameObject.GetComponent<EquipmentCard>();
 				if (CGameManager.mpGame.CardsRevealed)
 				{
 					if (pSelected != null)
@@ -557,62 +556,61 @@ public class CEquipmentScreen : CEquipmentBase
 		{
 			return;
 		}
-		string text = hitInfo.collider.gameObject.name;
-		string text2 = text;
-		if (text2 == "Button_Clothing")
+		string buttonName = hitInfo.collider.gameObject.name;
+		if (buttonName == "Button_Clothing")
 		{
 			AlterCodes("C");
 			return;
 		}
-		if (text2 == "Button_Device")
+		if (buttonName == "Button_Device")
 		{
 			AlterCodes("D");
 			return;
 		}
-		if (text2 == "Button_Gun")
+		if (buttonName == "Button_Gun")
 		{
 			AlterCodes("G");
 			return;
 		}
-		if (text2 == "Button_Heavy")
+		if (buttonName == "Button_Heavy")
 		{
 			AlterCodes("W");
 			return;
 		}
-		if (text2 == "Button_HTH")
+		if (buttonName == "Button_HTH")
 		{
 			AlterCodes("H");
 			return;
 		}
-		if (text2 == "Button_Special")
+		if (buttonName == "Button_Special")
 		{
 			AlterCodes("S");
 			return;
 		}
-		if (text2 == "Button_Cancel")
+		if (buttonName == "Button_Cancel")
 		{
 			ReleaseCardData();
 			CUIManager.SetActiveScreen("Game", 0.1f, 0.1f);
 			return;
 		}
-		if (text2 == "Button_Select")
+		if (buttonName == "Button_Select")
 		{
 			ReleaseCardData();
 			AddOwnCardData();
 			return;
 		}
-		if (text2 == "Button_BuyReveal")
+		if (buttonName == "Button_BuyReveal")
 		{
 			CUIManager.ShowOverlay("Confirm", 0.05f);
-			CConfirmOverlay component = CUIManager.GetOverlay("Confirm").GetComponent<CConfirmOverlay>();
-			component.Text = CLocalisationManager.GetText("Reveal_Warning");
-			component.ConfirmText = CLocalisationManager.GetText("Reveal_Yes");
-			component.CancelText = CLocalisationManager.GetText("Reveal_No");
-			component.Confirm = RevealCards;
-			component.Cancel = null;
+			CConfirmOverlay pConfirm = CUIManager.GetOverlay("Confirm").GetComponent<CConfirmOverlay>();
+			pConfirm.Text = CLocalisationManager.GetText("Reveal_Warning");
+			pConfirm.ConfirmText = CLocalisationManager.GetText("Reveal_Yes");
+			pConfirm.CancelText = CLocalisationManager.GetText("Reveal_No");
+			pConfirm.Confirm = RevealCards;
+			pConfirm.Cancel = null;
 			return;
 		}
-		if (text2 == "Button_Continue")
+		if (buttonName == "Button_Continue")
 		{
 			// Single-item mode hands the first selected item to the game, which assumes something
 			// was selected; RequireSelection is what keeps Continue disabled until then.
@@ -628,24 +626,22 @@ public class CEquipmentScreen : CEquipmentBase
 			}
 			return;
 		}
-		int num;
-		GameObject gameObject;
 		// Scrolling right moves slot 0 out to node 0 and passes BufferCard to dispose of it, moves
 		// slot 1 into slot 0, then builds the next card at node 3 and slides it to node 2. The
 		// indexes wrap: with 5 cards and mnIndex 4, mnIndex becomes 0 and the new card is index 1.
-		if (text2 == "Button_ArrowRight")
+		if (buttonName == "Button_ArrowRight")
 		{
 			for (int i = 0; i < mpCards.Length; i++)
 			{
-				gameObject = mpCards[i];
+				GameObject pCard = mpCards[i];
 				if (i > 0)
 				{
-					mpCards[i - 1] = gameObject;
-					gameObject.GetComponent<EquipmentCard>().StartMove(mpNodes[i].localPosition, false, null);
+					mpCards[i - 1] = pCard;
+					pCard.GetComponent<EquipmentCard>().StartMove(mpNodes[i].localPosition, false, null);
 				}
 				else
 				{
-					gameObject.GetComponent<EquipmentCard>().StartMove(mpNodes[i].localPosition, true, BufferCard);
+					pCard.GetComponent<EquipmentCard>().StartMove(mpNodes[i].localPosition, true, BufferCard);
 				}
 			}
 			mnIndex++;
@@ -653,33 +649,33 @@ public class CEquipmentScreen : CEquipmentBase
 			{
 				mnIndex = 0;
 			}
-			num = mnIndex + 1;
-			if (num >= mlEquipmentCards.Count)
+			int nNextIndex = mnIndex + 1;
+			if (nNextIndex >= mlEquipmentCards.Count)
 			{
-				num = 0;
+				nNextIndex = 0;
 			}
-			CreateCard(num, mpCards.Length - 1, mpNodes.Length - 1, mpNodes.Length - 2, false, false, CGameManager.mpGame.CardsRevealed);
+			CreateCard(nNextIndex, mpCards.Length - 1, mpNodes.Length - 1, mpNodes.Length - 2, false, false, CGameManager.mpGame.CardsRevealed);
 		}
 		else
 		{
-			if (!(text2 == "Button_ArrowLeft"))
+			if (buttonName != "Button_ArrowLeft")
 			{
 				return;
 			}
 			// Scrolling left is the mirror image: the last slot leaves to node 3 and is buffered,
 			// slot 0 moves to slot 1, and the card at mnIndex enters from node 0 to node 1. From
 			// 0, mnIndex wraps to Count-1.
-			for (int num2 = mpCards.Length - 1; num2 >= 0; num2--)
+			for (int i = mpCards.Length - 1; i >= 0; i--)
 			{
-				gameObject = mpCards[num2];
-				if (num2 < mpCards.Length - 1)
+				GameObject pCard = mpCards[i];
+				if (i < mpCards.Length - 1)
 				{
-					mpCards[num2 + 1] = gameObject;
-					gameObject.GetComponent<EquipmentCard>().StartMove(mpNodes[num2 + 2].localPosition, false, null);
+					mpCards[i + 1] = pCard;
+					pCard.GetComponent<EquipmentCard>().StartMove(mpNodes[i + 2].localPosition, false, null);
 				}
 				else
 				{
-					gameObject.GetComponent<EquipmentCard>().StartMove(mpNodes[num2 + 2].localPosition, true, BufferCard);
+					pCard.GetComponent<EquipmentCard>().StartMove(mpNodes[i + 2].localPosition, true, BufferCard);
 				}
 			}
 			mnIndex--;
@@ -698,30 +694,30 @@ public class CEquipmentScreen : CEquipmentBase
 	private void AddOwnCardData()
 	{
 		int nPlaced = 0;
-		StatsEquipmentBase statsEquipmentBase = mlSelectedCards.Find((StatsEquipmentBase e) => e.Code == "S");
-		if (statsEquipmentBase != null)
+		StatsEquipmentBase pEquipment = mlSelectedCards.Find((StatsEquipmentBase e) => e.Code == "S");
+		if (pEquipment != null)
 		{
-			mlSelectedCards.Remove(statsEquipmentBase);
-			mlSelectedCards.Insert(nPlaced++, statsEquipmentBase);
+			mlSelectedCards.Remove(pEquipment);
+			mlSelectedCards.Insert(nPlaced++, pEquipment);
 		}
-		statsEquipmentBase = mlSelectedCards.Find((StatsEquipmentBase e) => e.Code == "W");
-		if (statsEquipmentBase != null)
+		pEquipment = mlSelectedCards.Find((StatsEquipmentBase e) => e.Code == "W");
+		if (pEquipment != null)
 		{
-			mlSelectedCards.Remove(statsEquipmentBase);
+			mlSelectedCards.Remove(pEquipment);
 			// The heavy goes after the special, if there is one.
-			mlSelectedCards.Insert(nPlaced++, statsEquipmentBase);
+			mlSelectedCards.Insert(nPlaced++, pEquipment);
 		}
-		statsEquipmentBase = mlSelectedCards.Find((StatsEquipmentBase e) => e.Code == "G");
-		if (statsEquipmentBase != null)
+		pEquipment = mlSelectedCards.Find((StatsEquipmentBase e) => e.Code == "G");
+		if (pEquipment != null)
 		{
-			mlSelectedCards.Remove(statsEquipmentBase);
+			mlSelectedCards.Remove(pEquipment);
 			// The gun goes after the special and the heavy placed before it.
-			mlSelectedCards.Insert(nPlaced, statsEquipmentBase);
+			mlSelectedCards.Insert(nPlaced, pEquipment);
 		}
 		mlEquipmentCards.Clear();
-		foreach (StatsEquipmentBase mlSelectedCard in mlSelectedCards)
+		foreach (StatsEquipmentBase pSelectedCard in mlSelectedCards)
 		{
-			mlEquipmentCards.Add(mlSelectedCard);
+			mlEquipmentCards.Add(pSelectedCard);
 		}
 		if (mlEquipmentCards.Count == 0)
 		{
@@ -753,13 +749,13 @@ public class CEquipmentScreen : CEquipmentBase
 	private void AddCardData()
 	{
 		IDictionary<string, bool> owned = new Dictionary<string, bool>();
-		CGameManager.mpGame.Equipment.ForEach(delegate(WeaponInfo obj)
+		CGameManager.mpGame.Equipment.ForEach(delegate(WeaponInfo weapon)
 		{
-			owned[obj.mpEquipment.Name] = true;
+			owned[weapon.mpEquipment.Name] = true;
 		});
-		CGameManager.mpGame.mpPlayer.mpDestroyedEquipment.ForEach(delegate(string obj)
+		CGameManager.mpGame.mpPlayer.mpDestroyedEquipment.ForEach(delegate(string destroyedName)
 		{
-			owned[obj] = true;
+			owned[destroyedName] = true;
 		});
 		owned["Item_MediKit_Name"] = true;
 		var allEquipment = CStatsManager.GetAllEquipment;
@@ -835,15 +831,15 @@ public class CEquipmentScreen : CEquipmentBase
 		{
 			CGameManager.mpGame.EquipmentPoints -= 2;
 			CGameManager.mpGame.CardsRevealed = true;
-			string t = CLocalisationManager.GetText("EquipmentSelect_Points");
-			t = t.Replace("%pointsRemaining", (CGameManager.mpGame.EquipmentPoints - mnSelectedCost).ToString());
+			string text = CLocalisationManager.GetText("EquipmentSelect_Points");
+			text = text.Replace("%pointsRemaining", (CGameManager.mpGame.EquipmentPoints - mnSelectedCost).ToString());
 			mnTotal = mlSelectedCards.Count;
-			t = t.Replace("%itemsRemaning", mnTotal.ToString());
-			mpTextPoints.text = t;
+			text = text.Replace("%itemsRemaning", mnTotal.ToString());
+			mpTextPoints.text = text;
 			mpReveal.SetActive(false);
-			foreach (GameObject current in mpCurrentCards)
+			foreach (GameObject pCard in mpCurrentCards)
 			{
-				current.GetComponent<EquipmentCard>().FlipCard();
+				pCard.GetComponent<EquipmentCard>().FlipCard();
 			}
 		}
 	}
@@ -854,16 +850,12 @@ public class CEquipmentScreen : CEquipmentBase
 	/// </summary>
 	public int CalculateCost()
 	{
-		int num = 0;
-		using (List<StatsEquipmentBase>.Enumerator enumerator = mlSelectedCards.GetEnumerator())
+		int nCost = 0;
+		foreach (StatsEquipmentBase pItem in mlSelectedCards)
 		{
-			while (enumerator.MoveNext())
-			{
-				StatsEquipmentBase current = enumerator.Current;
-				num += CStatsManager.GetEquipmentTypeFromCode(current.Code).Cost;
-			}
+			nCost += CStatsManager.GetEquipmentTypeFromCode(pItem.Code).Cost;
 		}
-		return num;
+		return nCost;
 	}
 
 	private void SetTextItems()
@@ -880,9 +872,9 @@ public class CEquipmentScreen : CEquipmentBase
 		}
 		else
 		{
-			string text2 = CLocalisationManager.GetText("EquipmentSelect_PointsDump");
-			text2 = text2.Replace("%itemsRemaning", mnTotal.ToString());
-			mpTextPoints.text = text2;
+			string text = CLocalisationManager.GetText("EquipmentSelect_PointsDump");
+			text = text.Replace("%itemsRemaning", mnTotal.ToString());
+			mpTextPoints.text = text;
 		}
 	}
 
@@ -908,14 +900,14 @@ public class CEquipmentScreen : CEquipmentBase
 		{
 			return;
 		}
-		List<StatsEquipmentBase> list = new List<StatsEquipmentBase>();
-		list.AddRange(cardList);
+		List<StatsEquipmentBase> lRemaining = new List<StatsEquipmentBase>();
+		lRemaining.AddRange(cardList);
 		cardList.Clear();
-		while (list.Count > 0)
+		while (lRemaining.Count > 0)
 		{
-			StatsEquipmentBase statsEquipmentBase = list[NGUITools.RandomRange(0, list.Count - 1)];
-			cardList.Add(statsEquipmentBase);
-			list.Remove(statsEquipmentBase);
+			StatsEquipmentBase pPicked = lRemaining[NGUITools.RandomRange(0, lRemaining.Count - 1)];
+			cardList.Add(pPicked);
+			lRemaining.Remove(pPicked);
 		}
 	}
 

@@ -568,9 +568,9 @@ public class CGame
                     case EGameState.GS_MeleeTool:
                     {
                         mpCurrentItem = null;
-                        List<WeaponInfo> pameCards = CGameManager.GetCards("MeleeTool", mpCurrentCombat.Type);
+                        List<WeaponInfo> pMeleeTools = CGameManager.GetCards("MeleeTool", mpCurrentCombat.Type);
                         CEquipmentSelectionScreen pScreen = CUIManager.GetScreen("EquipmentSelection").GetComponent<CEquipmentSelectionScreen>();
-                        pScreen.CardSelect(pameCards);
+                        pScreen.CardSelect(pMeleeTools);
                         pScreen.TextInfo = CLocalisationManager.GetText("EquipmentSelect_SelectItemText", CLocalisationManager.ETextType.EAllText);
                         pScreen.SetOptions(true, true, true, true, true, EGameState.GS_Responce);
                         CUIManager.SetActiveScreen("EquipmentSelection");
@@ -615,11 +615,11 @@ public class CGame
                         // a trap card only the SkipNonTrap kind is removed.
                         if (mpCurrentCard.Identifier == "Darkness01")
                         {
-                            pItemCards.RemoveAll( (WeaponInfo e) => { return !(e.mpEquipment.CardEffects.Find((CardEffect f) => { return f.IType == "SkipCard" || f.IType == "SkipNonTrap"; }) == null); });
+                            pItemCards.RemoveAll( (WeaponInfo e) => { return e.mpEquipment.CardEffects.Find((CardEffect f) => { return f.IType == "SkipCard" || f.IType == "SkipNonTrap"; }) != null; });
                         }
                         else if (mpCurrentCard.Class == "Trap")
                         {
-                            pItemCards.RemoveAll( (WeaponInfo e) => { return !(e.mpEquipment.CardEffects.Find((CardEffect f) => { return f.IType == "SkipNonTrap"; }) == null); });
+                            pItemCards.RemoveAll( (WeaponInfo e) => { return e.mpEquipment.CardEffects.Find((CardEffect f) => { return f.IType == "SkipNonTrap"; }) != null; });
                         }
 
                         pScreen.TextInfo = CLocalisationManager.GetText("EquipmentSelect_SelectItemText", CLocalisationManager.ETextType.EAllText);
@@ -2317,11 +2317,11 @@ public class CGame
                 // usable is left.
                 if (mpCurrentCard.Identifier == "Darkness01")
                 {
-                    pItemCards.RemoveAll((WeaponInfo e) => { return !(e.mpEquipment.CardEffects.Find((CardEffect f) => { return (f.IType == "SkipCard" || f.IType == "SkipNonTrap"); }) == null); });
+                    pItemCards.RemoveAll((WeaponInfo e) => { return e.mpEquipment.CardEffects.Find((CardEffect f) => { return (f.IType == "SkipCard" || f.IType == "SkipNonTrap"); }) != null; });
                 }
                 else if (mpCurrentCard.Class == "Trap")
                 {
-                    pItemCards.RemoveAll((WeaponInfo e) => { return !(e.mpEquipment.CardEffects.Find((CardEffect f) => { return (f.IType == "SkipNonTrap"); }) == null); });
+                    pItemCards.RemoveAll((WeaponInfo e) => { return e.mpEquipment.CardEffects.Find((CardEffect f) => { return (f.IType == "SkipNonTrap"); }) != null; });
                 }
 
                 if (pItemCards.Count > 0)
@@ -2633,10 +2633,10 @@ public class CGame
             case EGameState.GS_ExitBuilding:
             {
                 pActionList.Add(EActionType.AT_GameEquipment);
-                CEquipmentScreen pEquipment = CUIManager.GetScreen("Equipment").GetComponent<CEquipmentScreen>();
+                CEquipmentScreen pEquipScreen = CUIManager.GetScreen("Equipment").GetComponent<CEquipmentScreen>();
                 // Extras cost 2 points and are offered only if that many remain after the current
                 // selection.
-                if (EquipmentPoints - pEquipment.CurrentCost >= 2)
+                if (EquipmentPoints - pEquipScreen.CurrentCost >= 2)
                 {
                     List<WeaponInfo> pClips = Equipment.FindAll((WeaponInfo e) => { return e.mpEquipment.CATS == true; });
                     if (pClips.Count > 0)
@@ -2664,8 +2664,8 @@ public class CGame
             case EGameState.GS_EnterBuilding:
             {
                 pActionList.Add(EActionType.AT_GameEquipment);
-                CEquipmentScreen pEquipment = CUIManager.GetScreen("Equipment").GetComponent<CEquipmentScreen>();
-                if (EquipmentPoints - pEquipment.CurrentCost >= 2)
+                CEquipmentScreen pEquipScreen = CUIManager.GetScreen("Equipment").GetComponent<CEquipmentScreen>();
+                if (EquipmentPoints - pEquipScreen.CurrentCost >= 2)
                 {
                     List<WeaponInfo> pClips = Equipment.FindAll((WeaponInfo e) => { return e.mpEquipment.CATS == true; });
                     if (pClips.Count > 0)
@@ -2938,8 +2938,7 @@ public class CGame
                 {
                     if (Equipment.Find((WeaponInfo e) => { return (e.mpEquipment.Name == "Item_Helmet_Name"); }) == null)
                     {
-                        int nAntiZombieAntidote = 1;
-                        DeltPoison(nAntiZombieAntidote);
+                        DeltPoison(1);
                     }
                 }
             }
@@ -3779,11 +3778,11 @@ public class CGame
                     if (CGameManager.TestChance(effect.TChance) == true)
                     {
                         int nIndex = NGUITools.RandomRange(0, CStatsManager.Data.WanderingZombies.Count - 1);
-                        mlWanderingChecks.Add((StatsCardBase)CStatsManager.Data.WanderingZombies[nIndex]);
+                        mlWanderingChecks.Add(CStatsManager.Data.WanderingZombies[nIndex]);
                     }
                     else
                     {
-                        mlWanderingChecks.Add((StatsCardBase)null);
+                        mlWanderingChecks.Add(null);
                     }
                 }
                 break;
@@ -3967,7 +3966,7 @@ public class CGame
     /// </summary>
     public void AddToCombat(StatsEnemy pEnemy)
     {
-        mlCurrentCombat.Add((StatsCardBase)pEnemy); 
+        mlCurrentCombat.Add(pEnemy); 
         // Initial
         if (mpCurrentCombat == null)
         {

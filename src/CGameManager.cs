@@ -87,7 +87,7 @@ public static class CGameManager
 	/// -1 means no slot has been saved yet.
 	/// </summary>
 	public static bool SavedDataAvailable {
-		get { return !(mnLatestSave == -1); }
+		get { return mnLatestSave != -1; }
 	}
 
 	/// <summary>
@@ -117,7 +117,7 @@ public static class CGameManager
         DiceRolled = new List<Transform>();
 
 		// This reads the same "LatestSave" key as LoadMetaData, where -1 means no save exists.
-		mbSaveDataAvailable = !(PlayerPrefs.GetInt("LatestSave", -1) == -1);
+		mbSaveDataAvailable = PlayerPrefs.GetInt("LatestSave", -1) != -1;
     }
 
     public static void Update()
@@ -1089,12 +1089,12 @@ public static class CGameManager
                     }
                     else
                     {
-                        CCardSelectScreen ceqs = CUIManager.GetScreen("CardSelect").GetComponent<CCardSelectScreen>();
-                        ceqs.CardSelect(mpGame.mlCurrentCombat);
-                        ceqs.SetOptions(false, true, true, EGameState.GS_None);
+                        CCardSelectScreen pCardSelect = CUIManager.GetScreen("CardSelect").GetComponent<CCardSelectScreen>();
+                        pCardSelect.CardSelect(mpGame.mlCurrentCombat);
+                        pCardSelect.SetOptions(false, true, true, EGameState.GS_None);
                         mpGame.meTargetState = EGameState.GS_Responce;
 
-                        ceqs.SetText(CLocalisationManager.GetText("EquipmentSelect_EnemyCardTitle", CLocalisationManager.ETextType.EAllText),
+                        pCardSelect.SetText(CLocalisationManager.GetText("EquipmentSelect_EnemyCardTitle", CLocalisationManager.ETextType.EAllText),
 											  CLocalisationManager.GetText("EquipmentSelect_EnemyCardText", CLocalisationManager.ETextType.EAllText));
 						CUIManager.SetActiveScreen("CardSelect", 0.5f, 0.5f, false, true);
                     }
@@ -1722,14 +1722,14 @@ public static class CGameManager
 			WeaponInfo loadWeap = new WeaponInfo(loadEquip);
 			loadedEquipment.Add(loadWeap);
 
-			loadWeap.mbCats = PlayerPrefs.GetInt(slotNo + "_EquipmentCATS_" + i.ToString(), 0) == 1 ? true : false;
+			loadWeap.mbCats = PlayerPrefs.GetInt(slotNo + "_EquipmentCATS_" + i.ToString(), 0) == 1;
 			loadWeap.mnWeaponUses = PlayerPrefs.GetInt(slotNo + "_EquipmentUses_" + i.ToString(), loadEquip.Uses);
 			loadWeap.mnRoundsDisabled = PlayerPrefs.GetInt(slotNo + "_EquipmentDisabled_" + i.ToString(), 0);
 			loadWeap.mnClips = PlayerPrefs.GetInt(slotNo + "_EquipmentClip_" + i.ToString(), 0);
 		}
 		mpSaveStats.mpEquipment.AddRange(loadedEquipment);
 
-		mpSaveStats.mbSecondDeck = PlayerPrefs.GetInt(slotNo + "_SecondDeck") == 1 ? true : false;
+		mpSaveStats.mbSecondDeck = PlayerPrefs.GetInt(slotNo + "_SecondDeck") == 1;
 		mpSaveStats.mCurrentCardID = PlayerPrefs.GetString(slotNo + "_CurrentCard", string.Empty);
 		// Cards listed in the saved discard piles are taken out of this list and the rest are
 		// redealt. Each lookup removes one copy, so duplicate identifiers are matched one by one.
@@ -1763,8 +1763,8 @@ public static class CGameManager
 
 		List<StatsEquipmentBase> allEquipment = CStatsManager.GetEquipment;
 
-		int destroyedCards = PlayerPrefs.GetInt(slotNo + "_DestroyNum", 0);
-		for (int i = 0; i < destroyedCards; i++)
+		int numDestroyedCards = PlayerPrefs.GetInt(slotNo + "_DestroyNum", 0);
+		for (int i = 0; i < numDestroyedCards; i++)
 		{
 			string cardName = PlayerPrefs.GetString(slotNo + "_Destroy_" + i.ToString(), string.Empty);
 			// Only destroyed names that still exist in the equipment catalogue are kept.
@@ -1776,10 +1776,10 @@ public static class CGameManager
 		}
 		// The saved current card is pulled out so it can be put on top of the rebuilt active deck.
 		// If it is not found, no start card is used.
-		StatsCardBase current = discardCards.Find(c => c.Identifier == mpSaveStats.mCurrentCardID);
-		discardCards.Remove(current);
+		StatsCardBase currentCard = discardCards.Find(c => c.Identifier == mpSaveStats.mCurrentCardID);
+		discardCards.Remove(currentCard);
 
-		HouseDecksCreate(discardCards, current, mpSaveStats.mbSecondDeck);
+		HouseDecksCreate(discardCards, currentCard, mpSaveStats.mbSecondDeck);
 
 		mpGame.LoadGame(mpSaveStats);
 		CSceneManager.EnterGameScene();

@@ -33,7 +33,7 @@ public class CMainMenuScreen : CGameScreen
         // screen is heard on return.
         CSoundManager.SetButtonSFXAll(CSoundManager.SFXVolume);
 		// Disable the quit button for iPhone builds
-		mpExit.SetActive(Application.platform == RuntimePlatform.IPhonePlayer ? false : true);
+		mpExit.SetActive(Application.platform != RuntimePlatform.IPhonePlayer);
         // Load and continue are re-evaluated on every enable, because a save made during play can
         // change availability between visits.
         if (CGameManager.SavedDataAvailable)
@@ -124,7 +124,7 @@ public class CMainMenuScreen : CGameScreen
                 case "Button_Quit":
                     // The shared confirm overlay is reused, so its text and callback are
                     // overwritten on each show.
-                    CConfirmOverlay pQuitConfirm = (CConfirmOverlay)CUIManager.GetOverlay("Confirm").GetComponent<CConfirmOverlay>();
+                    CConfirmOverlay pQuitConfirm = CUIManager.GetOverlay("Confirm").GetComponent<CConfirmOverlay>();
                     pQuitConfirm.Text = CLocalisationManager.GetText("Quit_WarningApp", CLocalisationManager.ETextType.EAllText);
                     // Application.Quit is stored as the confirm action, so the app closes only
                     // after the player accepts.

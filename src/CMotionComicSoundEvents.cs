@@ -83,9 +83,9 @@ public class CMotionComicSoundEvents : MonoBehaviour {
 		
 		// Each track gets its own new object named after the clip, so the old track can fade out
 		// while the new one fades in. Init hands the clip to the fader before FadeIn starts it.
-		GameObject o = new GameObject();
-		o.name = "Sound Fade " + clip.name;
-		lastFader = o.AddComponent<AudioFader>();
+		GameObject fadeObject = new GameObject();
+		fadeObject.name = "Sound Fade " + clip.name;
+		lastFader = fadeObject.AddComponent<AudioFader>();
 		lastFader.Init(clip);
 		lastFader.FadeIn();
 		

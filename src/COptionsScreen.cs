@@ -83,24 +83,24 @@ public class COptionsScreen : CGameScreen
     /// <summary>
     /// Called when music slider changes.
     /// </summary>
-    /// <param name="nValue"></param>
-    public void MusicSliderChange(float nValue)
+    /// <param name="fValue"></param>
+    public void MusicSliderChange(float fValue)
     {
-        mpMusicText.text = Mathf.Floor(nValue*100).ToString();
+        mpMusicText.text = Mathf.Floor(fValue*100).ToString();
             // The stored volume and the live sources are both updated, so the change is heard at
             // once and persists once SaveSettings runs.
-            CSoundManager.MusicVolume = nValue;
-            CSoundManager.SetVolumeMusicAll(nValue);
+            CSoundManager.MusicVolume = fValue;
+            CSoundManager.SetVolumeMusicAll(fValue);
     }
     /// <summary>
     /// Called when sfx slider changes.
     /// </summary>
-    /// <param name="nValue"></param>
-    public void SFXSliderChange(float nValue)
+    /// <param name="fValue"></param>
+    public void SFXSliderChange(float fValue)
     {
-        mpSFXText.text = Mathf.Floor(nValue * 100).ToString();
-        CSoundManager.SFXVolume = nValue;
-            CSoundManager.SetVolumeSFXAll(nValue);
+        mpSFXText.text = Mathf.Floor(fValue * 100).ToString();
+        CSoundManager.SFXVolume = fValue;
+            CSoundManager.SetVolumeSFXAll(fValue);
     }
 
     /// <summary>

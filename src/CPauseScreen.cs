@@ -61,7 +61,7 @@ public class CPauseScreen : CGameScreen
                     CUIManager.SetActiveScreen("Help", 0.5f, 0.5f, false, false);
                     break;
                 case "Button_Quit":
-                    CConfirmOverlay pQuitConfirm = (CConfirmOverlay)CUIManager.GetOverlay("Confirm").GetComponent<CConfirmOverlay>();
+                    CConfirmOverlay pQuitConfirm = CUIManager.GetOverlay("Confirm").GetComponent<CConfirmOverlay>();
                     pQuitConfirm.Text = CLocalisationManager.GetText("Quit_WarningApp", CLocalisationManager.ETextType.EAllText);
                     // Unlike the main menu, confirming quit here calls QuitGame rather than
                     // closing the app.

@@ -554,7 +554,7 @@ public class CUIScreen : CGameScreen
 		Transform AnchorTopLeft				= transform.FindChild("GUILayer").FindChild("Anchor - TopLeft");
 		AnchorTopLeft.FindChild("Skill").FindChild("Glow").gameObject.SetActive(false);
 
-		Transform AnchorBottomLeft			= transform.FindChild("GUILayer").FindChild("Anchor - TopLeft");
-		AnchorBottomLeft.FindChild("Clock").FindChild("Glow").gameObject.SetActive(false);
+		Transform ClockAnchor				= transform.FindChild("GUILayer").FindChild("Anchor - TopLeft");
+		ClockAnchor.FindChild("Clock").FindChild("Glow").gameObject.SetActive(false);
 	}
 }

@@ -47,10 +47,10 @@ public class DiceRoller : MonoBehaviour
 		}
 		else
 		{
-			Transform target2 = transform.FindChild(diceParent);
-			Animation animationDice = target2.GetComponent<Animation>();
+			Transform diceThrow = transform.FindChild(diceParent);
+			Animation animationDice = diceThrow.GetComponent<Animation>();
 			// Samples the clip at time 50 so the die shows its landed pose without playing.
-			target2.gameObject.SampleAnimation(animationDice.clip, 50);
+			diceThrow.gameObject.SampleAnimation(animationDice.clip, 50);
 		}
 		// Recorded so ResetDice knows where to spawn fade effects.
 		CGameManager.DiceRolled.Add(transform.FindChild(diceParent));
@@ -66,13 +66,13 @@ public class DiceRoller : MonoBehaviour
 			// and all others get the normal one.
 			if(CGameManager.DiceRolled[i].parent.name == "Dice_Roller_5" || CGameManager.DiceRolled[i].parent.name == "Dice_Roller_6")
 			{
-				GameObject obj = Resources.Load ("Prefabs/Effects/FX_Dice_Enemy_Fade") as GameObject;
-				GameObject.Instantiate (obj, new Vector3(CGameManager.DiceRolled[i].position.x, CGameManager.DiceRolled[i].position.y, CGameManager.DiceRolled[i].position.z), Quaternion.identity);
+				GameObject fadePrefab = Resources.Load ("Prefabs/Effects/FX_Dice_Enemy_Fade") as GameObject;
+				GameObject.Instantiate (fadePrefab, new Vector3(CGameManager.DiceRolled[i].position.x, CGameManager.DiceRolled[i].position.y, CGameManager.DiceRolled[i].position.z), Quaternion.identity);
 			}
 			else
 			{
-				GameObject obj = Resources.Load ("Prefabs/Effects/FX_Dice_Fade") as GameObject;
-				GameObject.Instantiate (obj, new Vector3(CGameManager.DiceRolled[i].position.x, CGameManager.DiceRolled[i].position.y, CGameManager.DiceRolled[i].position.z), Quaternion.identity);
+				GameObject fadePrefab = Resources.Load ("Prefabs/Effects/FX_Dice_Fade") as GameObject;
+				GameObject.Instantiate (fadePrefab, new Vector3(CGameManager.DiceRolled[i].position.x, CGameManager.DiceRolled[i].position.y, CGameManager.DiceRolled[i].position.z), Quaternion.identity);
 			}			
 		}
 		for(int i = 1; i <= numDice; i++)
